@@ -1,0 +1,144 @@
+using UnityEngine;
+using System.Collections;
+
+public class ControlMap : ObjBase {
+
+    public AudioClip actionSound;
+
+    private int currPanelN = 0;
+
+    private GameObject[] pages;
+
+    private Vector3[] pagesPos;
+
+    public int screensOnPage = 12;
+
+    private ObjectButtonSprite buttonLeft;
+    private ObjectButtonSprite buttonRight;
+
+    private int step = 768;
+
+    void Start() {
+        this.pages = this.GetPageList();
+        this.pagesPos = new Vector3[this.pages.Length];
+
+        for (int q = 0; q < this.pages.Length; q++) {
+            this.pagesPos[q] = this.pages[q].transform.position;
+        }
+
+        this.buttonLeft = this.findWithNameDeep( "button-left" ).GetComponent<ObjectButtonSprite>();
+        this.buttonLeft.onTapActionExtern = this.OnClickLeft;
+
+        this.buttonRight = this.findWithNameDeep( "button-right" ).GetComponent<ObjectButtonSprite>();
+        this.buttonRight.onTapActionExtern = this.OnClickRight;
+
+        if ( GAME.arenaID != null ) {
+            int z = MAPS.GetArenaIndex( GAME.arenaID );
+
+             if ( ACCOUNT.GetStars( GAME.arenaID ) > 0 ) {
+                z++;
+            }
+
+
+            this.currPanelN = Mathf.FloorToInt( z/ this.screensOnPage );
+        }
+        else {
+            this.currPanelN = Mathf.FloorToInt( ACCOUNT.GetCompleteArenaCount() / this.screensOnPage );
+        }
+
+        this.MoveTo( this.currPanelN, 0f );
+
+        this.UpdateArrowsState();
+
+    }
+
+
+    private GameObject[] GetPageList() {
+        ArrayList B = new ArrayList();
+
+        for ( int q = 0; q < this.transform.childCount; q++ ) {
+            GameObject br = this.transform.GetChild( q ).gameObject;
+
+            int g = 0;
+            if ( int.TryParse( br.name, out g  ) ) {
+                B.Add( br );
+            }
+
+        }
+
+        if (B.Count < 1) {
+            return null;
+        }
+
+        GameObject[] BBBB = new GameObject[ B.Count ];
+        for ( int q = 0; q < B.Count; q++ ) {
+            BBBB[q] = (GameObject) B[q];
+        }
+
+        return BBBB;
+
+    }
+
+
+    void OnClickLeft() {
+        if ( this.currPanelN > 0 ) {
+            this.currPanelN--;
+            this.MoveTo( this.currPanelN );
+            this.playAudio(this.actionSound);
+
+        }
+
+        this.UpdateArrowsState();
+    }
+
+    void OnClickRight() {
+        if ( this.currPanelN < this.pages.Length  -1 ) {
+            this.currPanelN++;
+            this.MoveTo( this.currPanelN );
+            this.playAudio(this.actionSound);
+
+        }
+
+        this.UpdateArrowsState();
+    }
+
+
+    void MoveTo( int n ) {
+        this.MoveTo( n, 0.5f );
+    }
+
+    void MoveTo( int n, float time ) {
+        for ( int q = 0; q < this.pages.Length; q++ ) {
+            iTween.MoveTo( this.pages[q], iTween.Hash( "position", this.pagesPos[q] + (n * this.step) * Vector3.left , "time", time , "easetype", "linear" ) );
+        }
+    }
+
+
+    void Update() {
+        this.UpdateArrowsState();
+    }
+
+
+    void UpdateArrowsState() {
+        if ( this.currPanelN == 0 )  {
+            this.buttonLeft.setState( 0 );
+            this.buttonLeft.collider.enabled = false;
+        }
+        else {
+            this.buttonLeft.setState( 1 );
+            this.buttonLeft.collider.enabled = true;
+        }
+
+        if ( this.currPanelN < this.pages.Length -1  )  {
+            this.buttonRight.setState( 1 );
+            this.buttonRight.collider.enabled = true;
+        }
+        else {
+            this.buttonRight.setState( 0 );
+            this.buttonRight.collider.enabled = false;
+        }
+
+    }
+
+
+}
