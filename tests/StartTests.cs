@@ -1,0 +1,38 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class StartTests
+{
+	static string Sample()
+	{
+		DirectoryInfo dir = new DirectoryInfo(System.AppDomain.CurrentDomain.BaseDirectory);
+		while (!File.Exists(Path.Combine(dir.FullName, "example", "arena1.txt")))
+			dir = dir.Parent;
+		return Path.Combine(dir.FullName, "example", "arena1.txt");
+	}
+
+	static int Play(string folder, TextReader moves)
+	{
+		TestWorld.Fresh();
+		return Program.Run(new[] { "1", folder }, moves);
+	}
+
+	[Fact]
+	public void ArenaPlayedWithTapsSavesItsStarsAndAnIdleRunEndsWhenTheHomeFalls()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "game-start-" + System.Guid.NewGuid().ToString("N"));
+		Assert.Equal(0, Play(folder, File.OpenText(Sample())));
+		Assert.Equal(3u, ACCOUNT.GetStars("SCENE-01"));
+		int coins = ACCOUNT.getMoney().ingame;
+		Assert.True(coins > 0);
+		Assert.NotEmpty(Object.FindObjectsOfType(typeof(MenuArenaWin)));
+
+		Assert.Equal(0, Play(folder, new StringReader("")));
+		Assert.True(Time.time < 90f, "the home fell before three stars");
+		Assert.NotEmpty(Object.FindObjectsOfType(typeof(MenuArenaWin)));
+		Assert.Equal(3u, ACCOUNT.GetStars("SCENE-01"));
+		Assert.Equal(coins, ACCOUNT.getMoney().ingame);
+	}
+}

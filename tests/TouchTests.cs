@@ -1,0 +1,120 @@
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class TouchTests
+{
+	// Screen pixels of a world point: the camera looks at (0,0) and one pixel is one world unit.
+	static void TapWorld(float x, float y)
+	{
+		TestWorld.Tap(384 + x, 512 + y);
+	}
+
+	static GameObject Under(Transform parent, string name, Vector3 pos, float size)
+	{
+		GameObject obj = new GameObject(name);
+		obj.transform.position = pos;
+		obj.transform.parent = parent;
+		if (size > 0)
+			obj.AddComponent<BoxCollider>().size = new Vector3(size, size, 1);
+		return obj;
+	}
+
+	[Fact]
+	public void TappedButtonSendsItsMessageUpToRootWhichBroadcastsItDown()
+	{
+		TestWorld.Reset();
+		Under(ObjBase.ROOT.transform, "button", new Vector3(100, 200, 0), 100).AddComponent<ObjectButtonSimple>().onTapMessage = "BUTTON-TEST";
+		GameObject receiver = Under(ObjBase.ROOT.transform, "receiver", new Vector3(-200, 0, 0), 0);
+		receiver.AddComponent<ObjectOscillator>().messageToStart = "BUTTON-TEST";
+		TestWorld.Frames(2);
+
+		TapWorld(-50, 0);
+		TestWorld.Frames(3);
+		Assert.Equal(-200f, receiver.transform.position.x);
+
+		TapWorld(120, 180);
+		TestWorld.Frames(3);
+		Assert.NotEqual(-200f, receiver.transform.position.x);
+	}
+
+	[Fact]
+	public void TapWithinReachOfAWalkingEnemyKillsItAndGameCountsTheKill()
+	{
+		TestWorld.Reset();
+		GAME game = TestWorld.Arena(1);
+		for (int i = 0; i < 1800 && game.GetEnemiesList().Count == 0; i++)
+			TestWorld.Frames(1);
+		GameObject enemy = (GameObject)game.GetEnemiesList()[0];
+		TestWorld.Frames(40);
+		Vector3 walked = enemy.transform.position;
+		TestWorld.Frames(5);
+		Assert.NotEqual(walked, enemy.transform.position);
+
+		Vector3 p = enemy.transform.position;
+		TapWorld(p.x + 20, p.y - 20);
+		TestWorld.Frames(2);
+		Assert.True(enemy == null, "the enemy is gone");
+		Assert.Equal("1", GameObject.FindGameObjectWithTag("KILL-COUNT").GetComponent<ObjectText>().getText());
+	}
+
+	[Fact]
+	public void DragSimpleFollowsADragAndGoesBackOnRelease()
+	{
+		TestWorld.Reset();
+		GameObject obj = Under(ObjBase.ROOT.transform, "drag", new Vector3(0, 0, 0), 100);
+		ObjectDragSimple drag = obj.AddComponent<ObjectDragSimple>();
+		drag.backOnrelease = true;
+		drag.moveRange = new Rect(-300, -300, 600, 600);
+		TestWorld.Frames(1);
+
+		for (int i = 0; i <= 4; i++)
+		{
+			Input.SetTouches(new Vector2(384 + 20 * i, 512 + 30 * i));
+			TestWorld.Frames(1);
+		}
+		Assert.Equal(new Vector3(80, 120, 0), obj.transform.position);
+
+		Input.SetTouches();
+		TestWorld.Frames(30);
+		Assert.Equal(new Vector3(0, 0, 0), obj.transform.position);
+	}
+
+	[Fact]
+	public void ShakerGroupChildrenSwingAndComeToRest()
+	{
+		TestWorld.Reset();
+		GameObject group = Under(ObjBase.ROOT.transform, "group", new Vector3(0, 0, 0), 200);
+		Transform[] children = { Under(group.transform, "a", new Vector3(-50, 0, 0), 0).transform, Under(group.transform, "b", new Vector3(50, 0, 0), 0).transform };
+		group.AddComponent<ObjectShakerGroup>();
+		TestWorld.Frames(1);
+
+		TapWorld(0, 0);
+		TestWorld.Frames(3);
+		foreach (Transform child in children)
+			Assert.True(Mathf.Abs(child.localRotation.z) > 0.01f, child.name + " swings");
+
+		TestWorld.Frames(70);
+		foreach (Transform child in children)
+			Assert.Equal(0f, child.localRotation.z);
+	}
+
+	[Fact]
+	public void AnimatorFadeFadesOnTap()
+	{
+		TestWorld.Reset();
+		GameObject obj = Under(ObjBase.ROOT.transform, "fade", new Vector3(0, 0, 0), 100);
+		obj.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
+		obj.AddComponent<ObjectAnimatorFade>();
+		TestWorld.Frames(5);
+		Assert.Equal(0f, obj.renderer.material.color.a);
+
+		TapWorld(10, 10);
+		TestWorld.Frames(10);
+		float a = obj.renderer.material.color.a;
+		Assert.True(a > 0.2f && a < 0.8f, "half way: " + a);
+
+		TestWorld.Frames(30);
+		Assert.Equal(1f, obj.renderer.material.color.a);
+	}
+}
