@@ -53,10 +53,26 @@ public static class Program
 		while (!Application.isQuitting && Time.time < end && (shown < 0f || Time.time < shown + 1f))
 		{
 			Engine.Step(FrameTime);
-			if (shown < 0f && UnityEngine.Object.FindObjectsOfType(typeof(MenuArenaWin)).Length > 0)
+			MenuArenaWin[] results = UnityEngine.Object.FindObjectsOfType(typeof(MenuArenaWin)) as MenuArenaWin[];
+			if (shown < 0f && results.Length > 0)
+			{
 				shown = Time.time;
+				Debug.Log("RESULTS:" + Shown(results[0], "count") + Shown(results[0], "time") + Shown(results[0], "best-count")
+					+ Shown(results[0], "best-time") + Shown(results[0], "ingame"));
+			}
 		}
 		return 0;
+	}
+
+	/// <summary>
+	/// What the results menu shows in its text "txt-(part)", as " part=text", or nothing where it is hidden.
+	/// </summary>
+	public static string Shown(MenuArenaWin menu, string part)
+	{
+		GameObject obj = ObjBase.findWithNameDeep(menu.gameObject, "txt-" + part);
+		if (obj == null || !obj.activeInHierarchy)
+			return "";
+		return " " + part + "=" + obj.GetComponent<ObjectText>().getText();
 	}
 
 	/// <summary>

@@ -25,6 +25,7 @@ public class FLURRY : MonoBehaviour {
 		dict.Add( "award ingame", ingameAward.ToString() );
 		dict.Add( "account ingame", ingameAccount.ToString() );
 		dict.Add( "device_id", SystemInfo.deviceUniqueIdentifier);
+		FlurryAndroid.logEvent("arenaResult", dict);
 	}
 	
 	public static void sendEvent(string eventName, string eventValue){

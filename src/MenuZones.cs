@@ -19,7 +19,7 @@ public class MenuZones: ObjBase
 			if(idx<10)
 				sIdx = "0"+sIdx;
 			TouchObject to = obj.AddComponent<TouchObject>();
-			to.onTapMessage = "MESSAGE-QUEST-"+sIdx;
+			to.onTapMessage = "MESSAGE-SCENE-QUEST-"+sIdx;
 			// A BoxCollider is added only when the object has no collider.
 			if(obj.collider == null)
 				obj.AddComponent<BoxCollider>();

@@ -131,7 +131,7 @@ public class ObjectSliderSprite : TouchObject{
 		GameObject obj = null;
 		string pic = slideName+n.ToString();
 		GameObject prefab = new GameObject();
-		prefab.renderer.sharedMaterial = mat;
+		prefab.AddComponent<MeshRenderer>().sharedMaterial = mat;
 		prefab.AddComponent<SpriteTextureMap2D>();
 		SpriteTextureMap2D map = prefab.GetComponent<SpriteTextureMap2D>();
 		map.setPictureName(pic);

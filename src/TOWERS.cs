@@ -10,16 +10,16 @@ public class TOWERS
 	/// </summary>
 	public RecordTower[] towers = new RecordTower[]{
 		new RecordTower(){id=HOME_SMALL,radius=80,
-			stats = new RecordStats(){healthMax=100,defence=0},
+			stats = new RecordStats(){healthMax=300,defence=0},
 		},
 		new RecordTower(){id=HOME_MEDIUM,radius=90,
-			stats = new RecordStats(){healthMax=150,defence=10},
+			stats = new RecordStats(){healthMax=400,defence=10},
 		},
 		new RecordTower(){id=HOME_LARGE,radius=100,
-			stats = new RecordStats(){healthMax=200,defence=20},
+			stats = new RecordStats(){healthMax=500,defence=20},
 		},
 		new RecordTower(){id=TOWER_SMALL,radius=100,
-			stats = new RecordStats(){healthMax=250,defence=30},
+			stats = new RecordStats(){healthMax=600,defence=30},
 			obstacle_ids = new string[]{ WEAPONGS.WIRE_FENCE },
 		},
 	};

@@ -16,25 +16,29 @@ public class TouchObject : ObjBase {
 	
 	private int lastTouchCount = 0;
 	
+	/// <summary>
+	/// A frozen object skips all of it, Update_This too, until unfrozen.
+	/// </summary>
 	protected void Update () {
 		Vector2[] points = getTouchPointList();
-		if(!frozen){
-			if(isTouched(points)){
-				// A tap is a touch that begins on the object: more fingers down than last frame.
-				if(points.Length>lastTouchCount){
-					if(onTapMessageOn)
-						SendMessage(onTapMessage);
-					activateOnTap();
-					// The tap may have deleted this object.
-					if(this==null)
-						return;
-				}
-				onTouchAction();
-			}
-			if(points.Length>0)
-				onGlobalTouchAction();
-		}
+		int lastCount = lastTouchCount;
 		lastTouchCount = points.Length;
+		if(frozen)
+			return;
+		if(isTouched(points)){
+			// A tap is a touch that begins on the object: more fingers down than last frame.
+			if(points.Length>lastCount){
+				if(onTapMessageOn)
+					SendMessage(onTapMessage);
+				activateOnTap();
+				// The tap may have deleted this object.
+				if(this==null)
+					return;
+			}
+			onTouchAction();
+		}
+		if(points.Length>0)
+			onGlobalTouchAction();
 		Update_This();
 	}
 	

@@ -108,7 +108,7 @@ public class DataTests
 					continue;
 				RecordWeapong weapong = WEAPONGS.GetRecordWeapong(award.item_id);
 				Assert.NotNull(weapong.visual);
-				Assert.NotEqual(weapong.id, weapong.getName());
+				Assert.NotEqual(weapong.id + ":about", weapong.getDescription());
 				Assert.Equal(arena.id, SHOP.GetLotItem(weapong.id).require_arena);
 			}
 		}

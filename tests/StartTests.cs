@@ -19,6 +19,13 @@ public class StartTests
 		return Program.Run(new[] { "1", folder }, moves);
 	}
 
+	static MenuArenaWin Results()
+	{
+		MenuArenaWin[] menus = Object.FindObjectsOfType(typeof(MenuArenaWin)) as MenuArenaWin[];
+		Assert.NotEmpty(menus);
+		return menus[0];
+	}
+
 	[Fact]
 	public void ArenaPlayedWithTapsSavesItsStarsAndAnIdleRunEndsWhenTheHomeFalls()
 	{
@@ -27,11 +34,11 @@ public class StartTests
 		Assert.Equal(3u, ACCOUNT.GetStars("SCENE-01"));
 		int coins = ACCOUNT.getMoney().ingame;
 		Assert.True(coins > 0);
-		Assert.NotEmpty(Object.FindObjectsOfType(typeof(MenuArenaWin)));
+		string kills = Program.Shown(Results(), "count");
 
 		Assert.Equal(0, Play(folder, new StringReader("")));
 		Assert.True(Time.time < 90f, "the home fell before three stars");
-		Assert.NotEmpty(Object.FindObjectsOfType(typeof(MenuArenaWin)));
+		Assert.Equal(kills.Replace("count", "best-count"), Program.Shown(Results(), "best-count"));
 		Assert.Equal(3u, ACCOUNT.GetStars("SCENE-01"));
 		Assert.Equal(coins, ACCOUNT.getMoney().ingame);
 	}

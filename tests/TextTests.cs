@@ -72,41 +72,37 @@ public class TextTests
 	public void ButtonSpriteShowsOnAndOffInTurnOnTaps()
 	{
 		TestWorld.Reset();
-		// An atlas for the texture "btn": the pictures take their sizes from it.
+		// The material's texture "buttons" has an atlas: the pictures take their sizes from it.
 		string dir = Path.Combine(Path.GetTempPath(), "text-tests-" + System.Guid.NewGuid());
 		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, "btn.mat"), "texture=btn\n");
-		File.WriteAllText(Path.Combine(dir, "btn.png"), "");
-		File.WriteAllText(Path.Combine(dir, "btn.plist.xml"), "<?xml version=\"1.0\"?><plist version=\"1.0\"><dict>"
+		File.WriteAllText(Path.Combine(dir, "button.mat"), "texture=buttons\n");
+		File.WriteAllText(Path.Combine(dir, "buttons.png"), "");
+		File.WriteAllText(Path.Combine(dir, "buttons.plist.xml"), "<?xml version=\"1.0\"?><plist version=\"1.0\"><dict>"
 			+ "<key>frames</key><dict>"
 			+ "<key>off</key><dict><key>spriteOffset</key><string>{0,0}</string><key>spriteSize</key><string>{100,40}</string>"
 			+ "<key>textureRect</key><string>{{0,0},{100,40}}</string></dict>"
 			+ "<key>on</key><dict><key>spriteOffset</key><string>{0,0}</string><key>spriteSize</key><string>{90,30}</string>"
 			+ "<key>textureRect</key><string>{{0,40},{90,30}}</string></dict></dict>"
 			+ "<key>metadata</key><dict><key>size</key><string>{128,128}</string></dict></dict></plist>");
+		// Only the button is built from that folder: the atlas is read when its sprite wakes.
 		string resources = Engine.ResourcesPath;
 		Engine.ResourcesPath = dir;
-		try
-		{
-			GameObject go = new GameObject("button");
-			go.transform.parent = ObjBase.ROOT.transform;
-			go.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
-			go.AddComponent<MeshRenderer>().sharedMaterial = Resources.Load("btn") as Material;
-			SpriteTextureMap2D spr = go.AddComponent<SpriteTextureMap2D>();
-			go.AddComponent<ObjectButtonSprite>();
-			TestWorld.Frames(1);
-			Assert.Equal("off", spr.getPictureName());
-			Assert.Equal(40f, spr.Size.y);
-			TestWorld.Tap(384, 512);
-			Assert.Equal("on", spr.getPictureName());
-			Assert.Equal(30f, spr.Size.y);
-			TestWorld.Tap(384, 512);
-			Assert.Equal("off", spr.getPictureName());
-		}
-		finally
-		{
-			Engine.ResourcesPath = resources;
-			Directory.Delete(dir, true);
-		}
+		GameObject go = new GameObject("button");
+		go.transform.parent = ObjBase.ROOT.transform;
+		go.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+		go.AddComponent<MeshRenderer>().sharedMaterial = Resources.Load("button") as Material;
+		SpriteTextureMap2D spr = go.AddComponent<SpriteTextureMap2D>();
+		go.AddComponent<ObjectButtonSprite>();
+		Engine.ResourcesPath = resources;
+		Directory.Delete(dir, true);
+
+		TestWorld.Frames(1);
+		Assert.Equal("off", spr.getPictureName());
+		Assert.Equal(40f, spr.Size.y);
+		TestWorld.Tap(384, 512);
+		Assert.Equal("on", spr.getPictureName());
+		Assert.Equal(30f, spr.Size.y);
+		TestWorld.Tap(384, 512);
+		Assert.Equal("off", spr.getPictureName());
 	}
 }

@@ -20,6 +20,19 @@ public class TouchTests
 		return obj;
 	}
 
+	// Materials come only from Resources: load one from a folder of this test's own.
+	static Material TestMaterial()
+	{
+		string saved = Engine.ResourcesPath;
+		string folder = System.IO.Path.Combine(TestWorld.SaveFolder, "Resources");
+		System.IO.Directory.CreateDirectory(folder);
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "fade.mat"), "");
+		Engine.ResourcesPath = folder;
+		Material material = Resources.Load("fade") as Material;
+		Engine.ResourcesPath = saved;
+		return material;
+	}
+
 	[Fact]
 	public void TappedButtonSendsItsMessageUpToRootWhichBroadcastsItDown()
 	{
@@ -104,7 +117,7 @@ public class TouchTests
 	{
 		TestWorld.Reset();
 		GameObject obj = Under(ObjBase.ROOT.transform, "fade", new Vector3(0, 0, 0), 100);
-		obj.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
+		obj.AddComponent<MeshRenderer>().material = TestMaterial();
 		obj.AddComponent<ObjectAnimatorFade>();
 		TestWorld.Frames(5);
 		Assert.Equal(0f, obj.renderer.material.color.a);

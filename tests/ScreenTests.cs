@@ -1,0 +1,203 @@
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class ScreenTests
+{
+	// Menus sit before the camera at (0,0): a child at world (x,y) is at screen (384+x, 512+y).
+	static void TapWorld(float x, float y)
+	{
+		TestWorld.Tap(384 + x, 512 + y);
+	}
+
+	static T One<T>() where T : Object
+	{
+		T[] found = Object.FindObjectsOfType(typeof(T)) as T[];
+		Assert.Single(found);
+		return found[0];
+	}
+
+	static int Count<T>()
+	{
+		return Object.FindObjectsOfType(typeof(T)).Length;
+	}
+
+	static string Text(Component menu, string name)
+	{
+		return ObjBase.findWithNameDeep(menu.gameObject, name).GetComponent<ObjectText>().getText();
+	}
+
+	[Fact]
+	public void QuestMessageFadesOutSwapsTheSceneForItsArenaAndFadesBackIn()
+	{
+		TestWorld.Reset();
+		TestWorld.Frames(15);
+		SCENE start = SCENE.currentScene;
+		Assert.Equal(0, Count<DARKNESS>());
+
+		ObjBase.SendMessageUp("MESSAGE-SCENE-QUEST-2");
+		TestWorld.Frames(4);
+		float alpha = One<DARKNESS>().renderer.material.color.a;
+		Assert.True(alpha > 0f && alpha < 1f, "darkening: " + alpha);
+		Assert.True(start != null);
+
+		TestWorld.Frames(10);
+		Assert.True(start == null, "the start scene is deleted");
+		Assert.Equal("scene-arena-72", SCENE.currentScene.name);
+		Assert.Same(ObjBase.ROOT.transform, SCENE.currentScene.transform.parent);
+		Assert.Equal("SCENE-02", GAME.arenaID);
+
+		TestWorld.Frames(15);
+		Assert.Equal(0, Count<DARKNESS>());
+	}
+
+	[Fact]
+	public void PauseMessageOpensThePauseMenuWhichHoldsTheGameUntilClosed()
+	{
+		TestWorld.Reset();
+		TestWorld.Arena(1);
+		TestWorld.Frames(15);
+		ObjBase.SendMessageUp("MESSAGE-ARENA-PAUSE");
+		TestWorld.Frames(2);
+		One<MenuArenaPause>();
+		Assert.Equal(1, GAME.pauseCount);
+
+		TapWorld(0, -250);
+		TestWorld.Frames(2);
+		Assert.Equal(0, Count<MenuArenaPause>());
+		Assert.Equal(0, GAME.pauseCount);
+	}
+
+	[Fact]
+	public void PauseMenuButtonsSwitchSoundMusicAndLanguage()
+	{
+		TestWorld.Reset();
+		TestWorld.Arena(1);
+		TestWorld.Frames(15);
+		ObjBase.SendMessageUp("MESSAGE-ARENA-PAUSE");
+		TestWorld.Frames(2);
+
+		TapWorld(-200, 100);
+		Assert.True(ObjBase.mute);
+		TapWorld(0, 100);
+		Assert.True(SoundManager.MANAGER.isMuted());
+		TapWorld(0, 100);
+		Assert.False(SoundManager.MANAGER.isMuted());
+		TapWorld(200, 100);
+		Assert.Equal("RUSSIAN", PUBLIC.Language());
+		Assert.Equal(".ru", PUBLIC.getLocalSuffix());
+
+		TestWorld.Frames(15);
+		Assert.Equal(0, Count<MenuArenaPause>());
+		Assert.Equal("scene-main", SCENE.currentScene.name);
+	}
+
+	[Fact]
+	public void WeaponIsBoughtWithEnoughCoinsAndTheBankOpensWithout()
+	{
+		TestWorld.Reset();
+		ACCOUNT.AddMoney(new Money() { ingame = 12 });
+		PUBLIC.OutMenuBuy("SWAMP");
+		TestWorld.Frames(2);
+		MenuBuyWeapong menu = One<MenuBuyWeapong>();
+		TapWorld(200, 0);
+		TapWorld(0, -170);
+		Assert.Equal(2u, ACCOUNT.GetWeapongCount("SWAMP"));
+		Assert.Equal(2, ACCOUNT.getMoney().ingame);
+		Assert.False(menu.gameObject.activeSelf);
+		Assert.Equal(0, Count<MenuIAP>());
+
+		PUBLIC.OutMenuBuy("GRENADE");
+		TestWorld.Frames(2);
+		TapWorld(0, -170);
+		Assert.Equal(0u, ACCOUNT.GetWeapongCount("GRENADE"));
+		Assert.Equal(2, ACCOUNT.getMoney().ingame);
+		One<MenuIAP>();
+	}
+
+	[Fact]
+	public void UnpaidBankPurchaseAnswersWithTheErrorMessage()
+	{
+		TestWorld.Reset();
+		TestWorld.Frames(15);
+		ObjBase.SendMessageUp("MESSAGE-OPEN-BANK");
+		TestWorld.Frames(2);
+		TapWorld(-200, 100);
+		TestWorld.Frames(30);
+
+		Assert.Equal(0, Count<MenuIAP>());
+		MenuMessage message = One<MenuMessage>();
+		Assert.Equal("ERROR!", Text(message, "txt-title"));
+		Assert.Equal(RecordLocalization.getStringLoc("IAP-FAIL").getString(), Text(message, "txt-info"));
+	}
+
+	[Fact]
+	public void HomeUpgradeRaisesTheHomesHealth()
+	{
+		TestWorld.Reset();
+		TestWorld.Arena(1);
+		TestWorld.Frames(2);
+		FighterTower home = One<FighterTower>();
+		float healthMax = home.stats.healthMax;
+		ACCOUNT.AddMoney(new Money() { ingame = 10 });
+
+		PUBLIC.OutMenuHomeUpgrade(home);
+		TestWorld.Frames(2);
+		TapWorld(200, 0);
+		TapWorld(0, -170);
+		Assert.Equal(healthMax + 2, home.stats.healthMax);
+		Assert.Equal(8, ACCOUNT.getMoney().ingame);
+	}
+
+	[Fact]
+	public void ResultsMenuShowsKillsTimeAndBest()
+	{
+		TestWorld.Reset();
+		PUBLIC.OutMenuResults(null, new ArenaResult() { score = 12, time = 34.04f }, new ArenaResult() { score = 20, time = 50f });
+		TestWorld.Frames(2);
+		MenuArenaWin menu = One<MenuArenaWin>();
+		Assert.Equal("12", Text(menu, "txt-count"));
+		Assert.Equal("34", Text(menu, "txt-time"));
+		Assert.Equal("20", Text(menu, "txt-best-count"));
+		Assert.Equal("50", Text(menu, "txt-best-time"));
+	}
+
+	[Fact]
+	public void CrossingNineStarsShowsTheLevelUpBeforeTheResults()
+	{
+		TestWorld.Reset();
+		ACCOUNT.AddResults("SCENE-01", 3, 10, 90f);
+		ACCOUNT.AddResults("SCENE-02", 3, 10, 90f);
+		ACCOUNT.AddResults("SCENE-03", 3, 10, 90f);
+		PUBLIC.OutMenuResults(null, new ArenaResult() { stars = 3, score = 10, time = 90f }, null);
+		TestWorld.Frames(2);
+		Assert.Equal("2", Text(One<MenuLevelUp>(), "txt-level"));
+		Assert.Equal(0, Count<MenuArenaWin>());
+		Assert.False(ACCOUNT.HasEvents());
+
+		TapWorld(0, -250);
+		TestWorld.Frames(2);
+		Assert.Equal(0, Count<MenuLevelUp>());
+		Assert.Equal("10", Text(One<MenuArenaWin>(), "txt-count"));
+	}
+
+	[Fact]
+	public void TappingAQuestPointOnTheMapStartsItsArena()
+	{
+		TestWorld.Reset();
+		TestWorld.Frames(15);
+		GameObject point = new GameObject("questpoint-2");
+		point.tag = "QUESTPOINT";
+		point.transform.position = new Vector3(100, 100, 0);
+		point.transform.parent = SCENE.currentScene.transform;
+		point.AddComponent<BoxCollider>().size = new Vector3(60, 60, 1);
+		new GameObject("zones").AddComponent<MenuZones>();
+		TestWorld.Frames(2);
+
+		TapWorld(100, 100);
+		TestWorld.Frames(15);
+		Assert.Equal("scene-arena-72", SCENE.currentScene.name);
+		One<GAME>();
+		Assert.Equal("SCENE-02", GAME.arenaID);
+	}
+}
