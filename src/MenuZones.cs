@@ -9,7 +9,7 @@ public class MenuZones: ObjBase
 	
 	/// <summary>
 	/// Every QUESTPOINT-tagged object becomes tappable. The index is zero-padded to two digits, so
-	/// 7 gives "MESSAGE-QUEST-07".
+	/// 7 gives "MESSAGE-SCENE-QUEST-07", which ROOT reads as quest 7.
 	/// </summary>
 	private void Awake(){
 		GameObject[] objs = GameObject.FindGameObjectsWithTag("QUESTPOINT");
