@@ -4,12 +4,6 @@ using Xunit;
 [Collection("engine")]
 public class ScreenTests
 {
-	// Menus sit before the camera at (0,0): a child at world (x,y) is at screen (384+x, 512+y).
-	static void TapWorld(float x, float y)
-	{
-		TestWorld.Tap(384 + x, 512 + y);
-	}
-
 	static T One<T>() where T : Object
 	{
 		T[] found = Object.FindObjectsOfType(typeof(T)) as T[];
@@ -62,7 +56,7 @@ public class ScreenTests
 		One<MenuArenaPause>();
 		Assert.Equal(1, GAME.pauseCount);
 
-		TapWorld(0, -250);
+		TestWorld.TapWorld(0, -250);
 		TestWorld.Frames(2);
 		Assert.Equal(0, Count<MenuArenaPause>());
 		Assert.Equal(0, GAME.pauseCount);
@@ -77,13 +71,13 @@ public class ScreenTests
 		ObjBase.SendMessageUp("MESSAGE-ARENA-PAUSE");
 		TestWorld.Frames(2);
 
-		TapWorld(-200, 100);
+		TestWorld.TapWorld(-200, 100);
 		Assert.True(ObjBase.mute);
-		TapWorld(0, 100);
+		TestWorld.TapWorld(0, 100);
 		Assert.True(SoundManager.MANAGER.isMuted());
-		TapWorld(0, 100);
+		TestWorld.TapWorld(0, 100);
 		Assert.False(SoundManager.MANAGER.isMuted());
-		TapWorld(200, 100);
+		TestWorld.TapWorld(200, 100);
 		Assert.Equal("RUSSIAN", PUBLIC.Language());
 		Assert.Equal(".ru", PUBLIC.getLocalSuffix());
 
@@ -100,8 +94,8 @@ public class ScreenTests
 		PUBLIC.OutMenuBuy("SWAMP");
 		TestWorld.Frames(2);
 		MenuBuyWeapong menu = One<MenuBuyWeapong>();
-		TapWorld(200, 0);
-		TapWorld(0, -170);
+		TestWorld.TapWorld(200, 0);
+		TestWorld.TapWorld(0, -170);
 		Assert.Equal(2u, ACCOUNT.GetWeapongCount("SWAMP"));
 		Assert.Equal(2, ACCOUNT.getMoney().ingame);
 		Assert.False(menu.gameObject.activeSelf);
@@ -109,7 +103,7 @@ public class ScreenTests
 
 		PUBLIC.OutMenuBuy("GRENADE");
 		TestWorld.Frames(2);
-		TapWorld(0, -170);
+		TestWorld.TapWorld(0, -170);
 		Assert.Equal(0u, ACCOUNT.GetWeapongCount("GRENADE"));
 		Assert.Equal(2, ACCOUNT.getMoney().ingame);
 		One<MenuIAP>();
@@ -122,7 +116,7 @@ public class ScreenTests
 		TestWorld.Frames(15);
 		ObjBase.SendMessageUp("MESSAGE-OPEN-BANK");
 		TestWorld.Frames(2);
-		TapWorld(-200, 100);
+		TestWorld.TapWorld(-200, 100);
 		TestWorld.Frames(30);
 
 		Assert.Equal(0, Count<MenuIAP>());
@@ -143,8 +137,8 @@ public class ScreenTests
 
 		PUBLIC.OutMenuHomeUpgrade(home);
 		TestWorld.Frames(2);
-		TapWorld(200, 0);
-		TapWorld(0, -170);
+		TestWorld.TapWorld(200, 0);
+		TestWorld.TapWorld(0, -170);
 		Assert.Equal(healthMax + 2, home.stats.healthMax);
 		Assert.Equal(8, ACCOUNT.getMoney().ingame);
 	}
@@ -175,7 +169,7 @@ public class ScreenTests
 		Assert.Equal(0, Count<MenuArenaWin>());
 		Assert.False(ACCOUNT.HasEvents());
 
-		TapWorld(0, -250);
+		TestWorld.TapWorld(0, -250);
 		TestWorld.Frames(2);
 		Assert.Equal(0, Count<MenuLevelUp>());
 		Assert.Equal("10", Text(One<MenuArenaWin>(), "txt-count"));
@@ -194,7 +188,7 @@ public class ScreenTests
 		new GameObject("zones").AddComponent<MenuZones>();
 		TestWorld.Frames(2);
 
-		TapWorld(100, 100);
+		TestWorld.TapWorld(100, 100);
 		TestWorld.Frames(15);
 		Assert.Equal("scene-arena-72", SCENE.currentScene.name);
 		One<GAME>();

@@ -52,6 +52,14 @@ public static class TestWorld
 	}
 
 	/// <summary>
+	/// A tap at a world point: the camera looks at (0,0) and one screen pixel is one world unit.
+	/// </summary>
+	public static void TapWorld(float x, float y)
+	{
+		Tap(384 + x, 512 + y);
+	}
+
+	/// <summary>
 	/// Starts arena n as the map's quest point does and returns its GAME once the scene is built.
 	/// </summary>
 	public static GAME Arena(int n)

@@ -4,12 +4,6 @@ using Xunit;
 [Collection("engine")]
 public class TouchTests
 {
-	// Screen pixels of a world point: the camera looks at (0,0) and one pixel is one world unit.
-	static void TapWorld(float x, float y)
-	{
-		TestWorld.Tap(384 + x, 512 + y);
-	}
-
 	static GameObject Under(Transform parent, string name, Vector3 pos, float size)
 	{
 		GameObject obj = new GameObject(name);
@@ -42,11 +36,11 @@ public class TouchTests
 		receiver.AddComponent<ObjectOscillator>().messageToStart = "BUTTON-TEST";
 		TestWorld.Frames(2);
 
-		TapWorld(-50, 0);
+		TestWorld.TapWorld(-50, 0);
 		TestWorld.Frames(3);
 		Assert.Equal(-200f, receiver.transform.position.x);
 
-		TapWorld(120, 180);
+		TestWorld.TapWorld(120, 180);
 		TestWorld.Frames(3);
 		Assert.NotEqual(-200f, receiver.transform.position.x);
 	}
@@ -65,7 +59,7 @@ public class TouchTests
 		Assert.NotEqual(walked, enemy.transform.position);
 
 		Vector3 p = enemy.transform.position;
-		TapWorld(p.x + 20, p.y - 20);
+		TestWorld.TapWorld(p.x + 20, p.y - 20);
 		TestWorld.Frames(2);
 		Assert.True(enemy == null, "the enemy is gone");
 		Assert.Equal("1", GameObject.FindGameObjectWithTag("KILL-COUNT").GetComponent<ObjectText>().getText());
@@ -102,7 +96,7 @@ public class TouchTests
 		group.AddComponent<ObjectShakerGroup>();
 		TestWorld.Frames(1);
 
-		TapWorld(0, 0);
+		TestWorld.TapWorld(0, 0);
 		TestWorld.Frames(3);
 		foreach (Transform child in children)
 			Assert.True(Mathf.Abs(child.localRotation.z) > 0.01f, child.name + " swings");
@@ -122,7 +116,7 @@ public class TouchTests
 		TestWorld.Frames(5);
 		Assert.Equal(0f, obj.renderer.material.color.a);
 
-		TapWorld(10, 10);
+		TestWorld.TapWorld(10, 10);
 		TestWorld.Frames(10);
 		float a = obj.renderer.material.color.a;
 		Assert.True(a > 0.2f && a < 0.8f, "half way: " + a);
