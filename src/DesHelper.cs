@@ -55,7 +55,7 @@ public class DesHelper
 		var mac = DesHelper.CalculateMac(input, masterKey, terminalId);
 		var hex = HexHelper.ToHexString(mac);
 
-		if (hex != "BB 2F 9D 99")
+		if (hex != "BB2F9D99")
 		{
 			throw new ApplicationException("MAC test failed");
 		}

@@ -28,6 +28,7 @@ public class MESSAGE {
 		
 		ObjectText txt = findObject(obj, "text").GetComponent<ObjectText>();
 		txt.setTextAll(message);
+		txt.setAlign(align);
 		txt.redraw();
 		
 		ObjectDestroyOnMessage destroyer = obj.AddComponent<ObjectDestroyOnMessage>();

@@ -51,6 +51,7 @@ public class MenuIAP :Menu{
 			count = IAP.MONEY_ID10.ingame;
 			break;
 		}
+		ACCOUNT.AddMoney(new Money{ingame=count});
 		PUBLIC.OutMessage(new StringLocalized{ru="ПОЗДРАВЛЯЕМ",en="CONGRATULATIONS"}.getString(),RecordLocalization.getStringLoc("ADD-MONEY").getString(),"~"+count.ToString());
 		this.toKill = true;
 	}

@@ -15,6 +15,7 @@ public class ObjectMessageSender : TouchObject
 		if (onTapMessageSet != null && onTapMessageSet.Length > 0)
 		{
 			onTapMessage = onTapMessageSet[0];
+			count = 1;
 		}
 	}
 	

@@ -160,6 +160,10 @@ public class ObjectSlider : TouchObject
 		{
 			dir *= -1;
 		}
+		if (slideNum <= 1 && dir < 0)
+		{
+			dir = 1;
+		}
 		// Without loop, play stops on returning to slide 1.
 		if (slideNum <= 1 && !loop)
 		{

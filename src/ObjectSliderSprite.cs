@@ -113,6 +113,9 @@ public class ObjectSliderSprite : TouchObject{
 		if (slideNum >= slideCount && dir > 0){
 			dir = -1;
 		}
+		if (slideNum <= 1 && dir < 0){
+			dir = 1;
+		}
 		// Without loop, playback stops once the sequence is back at frame 1.
 		if (slideNum <= 1 && !loop){
 			isPlay = false;
@@ -139,6 +142,7 @@ public class ObjectSliderSprite : TouchObject{
 			obj = Instantiate(prefab, transform.position, transform.rotation) as GameObject;
 			obj.transform.parent = this.transform;
 		}
+		DestroyImmediate(prefab);
 		return obj;
 	}
 	void deleteSlide(GameObject obj){

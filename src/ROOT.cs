@@ -225,6 +225,8 @@ public class ROOT : MonoBehaviour
 	void openSceneQuest()
 	{
 		Debug.Log("--- OPEN SCENE "+GAME.arenaID);
+		if(questSceneName==null)
+			questSceneName=MAPS.GetRecordArena(0).visual;
 		openScene(questSceneName);
 	}
 	void openSceneArena()

@@ -123,11 +123,17 @@ public class TouchObject : ObjBase {
 		return points;
 	}
 	
+	private static Vector2 lastTouchPoint = NULL_VECTOR2;
+	
+	/// <summary>
+	/// The first touch point now, or once no finger is down the last one, as a phone's last touch
+	/// position stays; NULL_VECTOR2 before any touch.
+	/// </summary>
 	public static Vector2 getTouchPoint(){
 		Vector2[] points = getTouchPointList();
 		if(points.Length>0)
-			return points[0];
-		return NULL_VECTOR2;
+			lastTouchPoint = points[0];
+		return lastTouchPoint;
 	}
 	
 	private static Vector2 screenToWorld( Vector3 screenPos ){

@@ -33,6 +33,13 @@ public class DataTests
 	}
 
 	[Fact]
+	public void DesMacOfTheKnownMessageMatchesAndHexReadsBothCases()
+	{
+		DesHelper.TestMac();
+		Assert.Equal("00FF3CA0", HexHelper.ToHexString(HexHelper.HexStringToByteArray("00ff3cA0")));
+	}
+
+	[Fact]
 	public void ResultsKeepTheBestStarsAndAddKills()
 	{
 		TestWorld.Reset();

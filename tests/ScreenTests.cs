@@ -110,7 +110,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void UnpaidBankPurchaseAnswersWithTheErrorMessage()
+	public void UnpaidBankPurchaseAnswersWithTheErrorMessageAndAPaidOneCreditsItsCoins()
 	{
 		TestWorld.Reset();
 		TestWorld.Frames(15);
@@ -123,6 +123,35 @@ public class ScreenTests
 		MenuMessage message = One<MenuMessage>();
 		Assert.Equal("ERROR!", Text(message, "txt-title"));
 		Assert.Equal(RecordLocalization.getStringLoc("IAP-FAIL").getString(), Text(message, "txt-info"));
+		Assert.Equal(0, ACCOUNT.getMoney().ingame);
+
+		TestWorld.TapWorld(0, -250);
+		ObjBase.SendMessageUp("MESSAGE-OPEN-BANK");
+		TestWorld.Frames(2);
+		IAB.PayNextPurchaseForTest();
+		TestWorld.TapWorld(200, 100);
+		TestWorld.Frames(30);
+		Assert.Equal("~350", Text(One<MenuMessage>(), "txt-value"));
+		ACCOUNT.Reset();
+		Assert.Equal(350, ACCOUNT.getMoney().ingame);
+	}
+
+	[Fact]
+	public void ANewPlayersComicsEndInTheFirstArena()
+	{
+		TestWorld.Reset();
+		TestWorld.Frames(15);
+		ObjBase.SendMessageUp("SCENE-COMICS:scene-comics");
+		TestWorld.Frames(15);
+		Assert.Equal("scene-comics", SCENE.currentScene.name);
+		// the comics scene holds its script, as its scene file would
+		SCENE.currentScene.gameObject.AddComponent<SceneComics>();
+
+		ObjBase.SendMessageUp("COMICS-FINISH");
+		TestWorld.Frames(15);
+		Assert.Equal("scene-arena-71", SCENE.currentScene.name);
+		One<GAME>();
+		Assert.Equal("SCENE-01", GAME.arenaID);
 	}
 
 	[Fact]

@@ -44,6 +44,22 @@ public class TextTests
 	}
 
 	[Fact]
+	public void GlobalMessageIsDrawnWithItsAlignmentAndClosesOnItsButton()
+	{
+		TestWorld.Reset();
+		MESSAGE.OutGlobal("Wave 3\nstarts now", FONT.Align.LEFT);
+		TestWorld.Frames(1);
+		GameObject form = GameObject.Find("MESSAGE-FORM(Clone)");
+		ObjectText txt = ObjBase.findWithNameDeep(form, "text").GetComponent<ObjectText>();
+		Assert.Equal("Wave 3\nstarts now", txt.getText());
+		Assert.True(txt.getTextSize().width > 0 && txt.getTextSize().xMin == 0);
+
+		TestWorld.TapWorld(0, -300);
+		TestWorld.Frames(1);
+		Assert.True(form == null, "the form is closed");
+	}
+
+	[Fact]
 	public void SetTextAllThenRedrawReplacesGlyphs()
 	{
 		TestWorld.Reset();

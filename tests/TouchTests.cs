@@ -124,4 +124,117 @@ public class TouchTests
 		TestWorld.Frames(30);
 		Assert.Equal(1f, obj.renderer.material.color.a);
 	}
+
+	[Fact]
+	public void MessageSenderSendsEachMessageOfItsSetOnceThenTurnsItsColliderOff()
+	{
+		TestWorld.Reset();
+		// as a scene file holds it: the set is there before Awake
+		GameObject obj = Under(ObjBase.ROOT.transform, "sender", new Vector3(0, 0, 0), 100);
+		obj.SetActive(false);
+		obj.AddComponent<ObjectMessageSender>().onTapMessageSet = new[] { "STEP-1", "STEP-2", "STEP-3" };
+		obj.SetActive(true);
+		TestWorld.Frames(1);
+		System.IO.TextWriter output = System.Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		for (int i = 0; i < 5; i++)
+			TestWorld.TapWorld(0, 0);
+		System.Console.SetOut(output);
+		string[] sent = System.Array.FindAll(log.ToString().Split('\n'), line => line.StartsWith("ROOT catched message: STEP-"));
+		Assert.Equal(new[] { "ROOT catched message: STEP-1", "ROOT catched message: STEP-2", "ROOT catched message: STEP-3" }, System.Array.ConvertAll(sent, line => line.Trim()));
+		Assert.False(obj.collider.enabled);
+	}
+
+	[Fact]
+	public void SlidersSwitchedOnTapTurnAtBothEndsAndKeepOneSlide()
+	{
+		TestWorld.Reset();
+		ObjectSlider slider = Under(ObjBase.ROOT.transform, "slider", new Vector3(-200, 0, 0), 100).AddComponent<ObjectSlider>();
+		slider.slideName = "Fighters/ZOMBIE-MAN";
+		slider.slideCount = 2;
+		slider.switchOnTap = true;
+		ObjectSliderSprite sprite = Under(ObjBase.ROOT.transform, "dots", new Vector3(200, 0, 0), 100).AddComponent<ObjectSliderSprite>();
+		sprite.slideName = "dot-";
+		sprite.slideCount = 3;
+		sprite.switchOnTap = true;
+		TestWorld.Frames(1);
+
+		string[] slides = new string[5], dots = new string[5];
+		for (int i = 0; i < 5; i++)
+		{
+			TestWorld.TapWorld(-200, 0);
+			TestWorld.TapWorld(200, 0);
+			slides[i] = slider.transform.childCount == 1 ? slider.transform.GetChild(0).name : null;
+			dots[i] = sprite.transform.GetChild(0).GetComponent<SpriteTextureMap2D>().getPictureName();
+		}
+		Assert.Equal(new[] { "ZOMBIE-MAN2(Clone)", "ZOMBIE-MAN1(Clone)", "ZOMBIE-MAN2(Clone)", "ZOMBIE-MAN1(Clone)", "ZOMBIE-MAN2(Clone)" }, slides);
+		Assert.Equal(new[] { "dot-2", "dot-3", "dot-2", "dot-1", "dot-2" }, dots);
+		Assert.Single(Object.FindObjectsOfType(typeof(SpriteTextureMap2D)));
+	}
+
+	[Fact]
+	public void DropIsThrownAgainstTheDragOnReleaseAndAgainTheSameAfterItsReset()
+	{
+		TestWorld.Reset();
+		GameObject ball = Under(ObjBase.ROOT.transform, "ball", new Vector3(0, 0, 0), 200);
+		ball.AddComponent<ObjectDrop>();
+		// the resting ball stops itself on its second frame
+		TestWorld.Frames(3);
+
+		float[] throws = new float[2];
+		for (int n = 0; n < 2; n++)
+		{
+			for (int i = 0; i <= 4; i++)
+			{
+				Input.SetTouches(new Vector2(384, 512 + 20 * i));
+				TestWorld.Frames(1);
+			}
+			Input.SetTouches();
+			TestWorld.Frames(1);
+			Assert.Equal(0f, ball.rigidbody.velocity.x, 3);
+			throws[n] = ball.rigidbody.velocity.y;
+			TestWorld.Frames(60);
+			Assert.Equal(Vector3.zero, ball.transform.position);
+		}
+		Assert.True(throws[0] < -1000f, "thrown down: " + throws[0]);
+		Assert.InRange(throws[1], throws[0] - 5f, throws[0] + 5f);
+	}
+
+	[Fact]
+	public void ExplosionLeavesItsCrashSpriteDrawnWithItsTexturesMaterial()
+	{
+		TestWorld.Reset();
+		string saved = Engine.ResourcesPath;
+		string folder = System.IO.Path.Combine(TestWorld.SaveFolder, "Resources");
+		System.IO.Directory.CreateDirectory(System.IO.Path.Combine(folder, "art"));
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "art", "blast.png"), "");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "blast.mat"), "texture=art/blast\n");
+		Engine.ResourcesPath = folder;
+		GameObject barrel = Under(ObjBase.ROOT.transform, "barrel", new Vector3(0, 0, 0), 100);
+		barrel.AddComponent<MeshRenderer>().material = Resources.Load("blast") as Material;
+		ObjectExplosion2D explosion = barrel.AddComponent<ObjectExplosion2D>();
+		explosion.crashSpriteName = "crack";
+		explosion.pieceNumber = 0;
+		TestWorld.Frames(1);
+		TestWorld.TapWorld(0, 0);
+		Engine.ResourcesPath = saved;
+
+		GameObject crack = GameObject.Find("crack");
+		Assert.Same(ObjBase.ROOT.transform, crack.transform.parent);
+		Assert.Equal("blast", crack.renderer.sharedMaterial.mainTexture.name);
+	}
+
+	[Fact]
+	public void CompensatorKeepsItsChildsTurnBounded()
+	{
+		TestWorld.Reset();
+		GameObject wheel = Under(ObjBase.ROOT.transform, "wheel", new Vector3(0, 0, 0), 0);
+		wheel.transform.rotation = Quaternion.AngleAxis(60, Vector3.forward);
+		GameObject seat = Under(wheel.transform, "seat", new Vector3(100, 0, 0), 0);
+		seat.AddComponent<ObjectCompensator>();
+		TestWorld.Frames(1200);
+		Quaternion q = seat.transform.localRotation;
+		Assert.Equal(1f, Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w), 3);
+	}
 }

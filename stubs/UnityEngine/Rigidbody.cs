@@ -31,7 +31,8 @@ namespace UnityEngine
 		[NonSerialized] bool sleeping;
 
 		public void WakeUp() { sleeping = false; }
-		public void Sleep() { sleeping = true; }
+		/// <summary>A sleeping body has no velocity.</summary>
+		public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 
 		/// <summary>Impulse changes the velocity by force/mass at once; Force acts over this frame.</summary>
 		public void AddForce(Vector3 force, ForceMode mode)

@@ -12,7 +12,7 @@ namespace UnityEngine
 		Vector3 localScl = Vector3.one;
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
+		public Quaternion localRotation { get { return localRot; } set { localRot = Unit(value); } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 
 		public Vector3 position
@@ -24,7 +24,14 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return parentT == null ? localRot : parentT.rotation * localRot; }
-			set { localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+			set { localRot = Unit(parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value); }
+		}
+
+		/// <summary>The engine keeps rotations of unit length.</summary>
+		static Quaternion Unit(Quaternion q)
+		{
+			float n = Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+			return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
 		}
 
 		Vector3 lossyScale { get { return parentT == null ? localScl : Scale(parentT.lossyScale, localScl); } }
