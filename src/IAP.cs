@@ -1,5 +1,5 @@
 /// <summary>
-/// Coins of each pack MenuIAP sells (products ru.daldaza.zombierise.1, .3, .5 and .10).
+/// Coins of each pack MenuIAP sells (BUY-IAP-1, -3, -5 and -10).
 /// </summary>
 public class IAP
 {
