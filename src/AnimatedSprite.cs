@@ -1,14 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Frame animation: shows frames one after another on the renderer's material, fps a second, once
-/// or in a loop.
+/// Frame animation: shows frames one after another on the renderer's material, fps a second, once.
 /// </summary>
 public class AnimatedSprite : MonoBehaviour
 {
 	public Texture[] frames;
 	public float fps = 12f;
-	public bool loop;
 	public bool playOnAwake = true;
 	
 	private bool playing;
@@ -42,15 +40,8 @@ public class AnimatedSprite : MonoBehaviour
 			int frame = Mathf.FloorToInt((Time.time - startTime) * fps);
 			if (frame >= n)
 			{
-				if (loop && n > 0)
-				{
-					frame = frame % n;
-				}
-				else
-				{
-					playing = false;
-					return;
-				}
+				playing = false;
+				return;
 			}
 			setFrame(frame);
 		}

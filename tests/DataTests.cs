@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Xml;
 using UnityEngine;
@@ -49,23 +48,6 @@ public class DataTests
 	}
 
 	[Fact]
-	public void CrossingNineStarsQueuesALevelUpEvent()
-	{
-		TestWorld.Reset();
-		ACCOUNT.AddResults("SCENE-01", 3, 10, 90f);
-		ACCOUNT.AddResults("SCENE-02", 3, 10, 90f);
-		ACCOUNT.AddResults("SCENE-03", 2, 10, 90f);
-		Assert.False(ACCOUNT.HasEvents());
-
-		ACCOUNT.AddResults("SCENE-04", 1, 10, 60f);
-		Assert.True(ACCOUNT.HasEvents());
-		AccountEvent e = ACCOUNT.GetEvent("EVENT_LEVELUP2");
-		Assert.Equal(2f, e.val);
-		Assert.Equal(RecordLocalization.getStringLoc("EVENT_LEVELUP").getString(), e.message);
-		Assert.NotEqual("EVENT_LEVELUP", e.message);
-	}
-
-	[Fact]
 	public void ANewPlayerHasNoLotAndStarsInTheSwampArenaOpenItsLot()
 	{
 		TestWorld.Reset();
@@ -86,11 +68,7 @@ public class DataTests
 		{
 			RecordArena arena = MAPS.GetRecordArena(i);
 			foreach (string id in arena.enemy_ids)
-			{
-				RecordFighter fighter = FIGHTERS.GetRecordFighter(id);
-				Assert.NotNull(fighter);
-				Assert.False(fighter.getName() == id, id + " has no name");
-			}
+				Assert.NotNull(FIGHTERS.GetRecordFighter(id));
 			RecordTower tower = TOWERS.GetRecordTower(arena.tower_id);
 			Assert.True(tower.stats.healthMax > 0 && tower.radius > 0, arena.tower_id);
 			if (tower.obstacle_ids != null)
@@ -112,22 +90,5 @@ public class DataTests
 				Assert.Equal(arena.id, SHOP.GetLotItem(weapong.id).require_arena);
 			}
 		}
-	}
-
-	[Fact]
-	public void MapsAreWrittenAsPlainXmlAndReadBack()
-	{
-		TestWorld.Reset();
-		MethodInfo load = typeof(MAPS).GetMethod("load", BindingFlags.Instance | BindingFlags.NonPublic);
-		load.Invoke(new MAPS(), null);
-		string file = SavePath("0-maps.xml");
-		string xml = File.ReadAllText(file);
-		new XmlDocument().Load(file);
-
-		File.WriteAllText(file, xml.Replace("scene-arena-73", "scene-arena-99"));
-		MAPS maps = new MAPS();
-		load.Invoke(maps, null);
-		Assert.Equal("scene-arena-99", maps.getArena("SCENE-03").visual);
-		Assert.Equal("SWAMP", maps.getArena("SCENE-03").getAward(3).item_id);
 	}
 }

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
-		static readonly string[] extensions = { ".prefab", ".clip", ".mat", ".png", ".txt", ".plist", ".xml" };
+		static readonly string[] extensions = { ".prefab", ".clip", ".mat", ".png", ".xml" };
 		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
@@ -68,7 +68,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// One object a line, indented two spaces a level; "+Type field=value ..." adds a component, "@key=value" sets
-		/// tag, active, position, scale or rotation, "#" starts a comment. The tree stays out of the scene. The root is cached
+		/// active or position. The tree stays out of the scene. The root is cached
 		/// as soon as it exists, so fields may refer back to the prefab itself.
 		/// </summary>
 		static GameObject LoadPrefab(string file, string path)
@@ -79,7 +79,7 @@ namespace UnityEngine
 			string[] lines = File.ReadAllLines(file);
 			for (int n = 0; n < lines.Length; n++) {
 				string line = lines[n].Trim();
-				if (line.Length == 0 || line.StartsWith("#")) continue;
+				if (line.Length == 0) continue;
 				int depth = (lines[n].Length - lines[n].TrimStart(' ').Length) / 2;
 				while (stack.Count > 0 && stack[stack.Count - 1].Key >= depth) stack.RemoveAt(stack.Count - 1);
 				GameObject owner = stack.Count > 0 ? stack[stack.Count - 1].Value : null;
@@ -122,14 +122,8 @@ namespace UnityEngine
 			int eq = line.IndexOf('=');
 			string key = line.Substring(0, eq), value = line.Substring(eq + 1);
 			switch (key) {
-				case "tag": g.tag = value; break;
 				case "active": g.activeFlag = bool.Parse(value); break;
 				case "position": g.transform.localPosition = (Vector3)Parse(typeof(Vector3), value); break;
-				case "scale": g.transform.localScale = (Vector3)Parse(typeof(Vector3), value); break;
-				case "rotation":
-					Vector3 e = (Vector3)Parse(typeof(Vector3), value);
-					g.transform.localRotation = Quaternion.Euler(e.x, e.y, e.z);
-					break;
 				default: throw new FormatException("unknown property @" + key);
 			}
 		}
