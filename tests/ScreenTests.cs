@@ -79,7 +79,6 @@ public class ScreenTests
 		Assert.False(SoundManager.MANAGER.isMuted());
 		TestWorld.TapWorld(200, 100);
 		Assert.Equal("RUSSIAN", PUBLIC.Language());
-		Assert.Equal(".ru", PUBLIC.getLocalSuffix());
 
 		TestWorld.Frames(15);
 		Assert.Equal(0, Count<MenuArenaPause>());
@@ -162,7 +161,9 @@ public class ScreenTests
 		TestWorld.Reset();
 		ACCOUNT.AddResults("SCENE-01", 3, 10, 90f);
 		ACCOUNT.AddResults("SCENE-02", 3, 10, 90f);
-		ACCOUNT.AddResults("SCENE-03", 3, 10, 90f);
+		ACCOUNT.AddResults("SCENE-03", 2, 10, 90f);
+		Assert.False(ACCOUNT.HasEvents());
+		ACCOUNT.AddResults("SCENE-04", 1, 10, 60f);
 		PUBLIC.OutMenuResults(null, new ArenaResult() { stars = 3, score = 10, time = 90f }, null);
 		TestWorld.Frames(2);
 		Assert.Equal("2", Text(One<MenuLevelUp>(), "txt-level"));

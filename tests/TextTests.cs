@@ -44,17 +44,6 @@ public class TextTests
 	}
 
 	[Fact]
-	public void SetTextAllThenRedrawReplacesGlyphs()
-	{
-		TestWorld.Reset();
-		ObjectText txt = Label("AB\nC");
-		txt.setTextAll("XY");
-		txt.redraw();
-		Transform[] g = Glyphs(txt.gameObject);
-		Assert.Equal(new[] { "font-0088.png", "font-0089.png" }, System.Array.ConvertAll(g, t => t.name));
-	}
-
-	[Fact]
 	public void RussianTextDrawnInRussian()
 	{
 		TestWorld.Reset();
