@@ -21,6 +21,29 @@ public class ScreenTests
 		return ObjBase.findWithNameDeep(menu.gameObject, name).GetComponent<ObjectText>().getText();
 	}
 
+	// A scene object with a text and T, as a scene file would hold it.
+	static ObjectText SceneText<T>() where T : Component
+	{
+		GameObject obj = new GameObject(typeof(T).Name);
+		obj.transform.parent = SCENE.currentScene.transform;
+		ObjectText txt = obj.AddComponent<ObjectText>();
+		obj.AddComponent<T>();
+		return txt;
+	}
+
+	// Sounds come only from Resources: load them from a folder of this test's own.
+	static AudioClip Clip(string name, float length)
+	{
+		string saved = Engine.ResourcesPath;
+		string folder = System.IO.Path.Combine(TestWorld.SaveFolder, "Resources");
+		System.IO.Directory.CreateDirectory(folder);
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, name + ".clip"), length.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		Engine.ResourcesPath = folder;
+		AudioClip clip = Resources.Load(name) as AudioClip;
+		Engine.ResourcesPath = saved;
+		return clip;
+	}
+
 	[Fact]
 	public void QuestMessageFadesOutSwapsTheSceneForItsArenaAndFadesBackIn()
 	{
@@ -83,6 +106,37 @@ public class ScreenTests
 		TestWorld.Frames(15);
 		Assert.Equal(0, Count<MenuArenaPause>());
 		Assert.Equal("scene-main", SCENE.currentScene.name);
+	}
+
+	[Fact]
+	public void SoundLoopsAndFollowsMuteMusicPlaysThroughTheManagerAndAnEffectRepeatIsSkipped()
+	{
+		TestWorld.Reset();
+		ObjectSoundPlayer player = new GameObject("player").AddComponent<ObjectSoundPlayer>();
+		player.sound = Clip("wind", 0.1f);
+		player.music = Clip("tune", 10f);
+		TestWorld.Frames(10);
+		Assert.True(player.audio.isPlaying);
+		Assert.Same(player.music, SoundManager.MANAGER.audio.clip);
+		Assert.True(SoundManager.MANAGER.audio.isPlaying);
+		ObjBase.mute = true;
+		TestWorld.Frames(1);
+		Assert.False(player.audio.isPlaying);
+		ObjBase.mute = false;
+
+		AudioClip hit = Clip("hit", 1f);
+		ObjBase[] effects = { new GameObject("a").AddComponent<ObjBase>(), new GameObject("b").AddComponent<ObjBase>() };
+		foreach (ObjBase effect in effects)
+		{
+			effect.gameObject.AddComponent<AudioSource>().playOnAwake = false;
+			effect.audio.clip = hit;
+			effect.playAudio();
+		}
+		Assert.True(effects[0].audio.isPlaying);
+		Assert.False(effects[1].audio.isPlaying);
+		TestWorld.Frames(9);
+		effects[1].playAudio();
+		Assert.True(effects[1].audio.isPlaying);
 	}
 
 	[Fact]
@@ -156,6 +210,31 @@ public class ScreenTests
 	}
 
 	[Fact]
+	public void HudCountersShowTheAccountAndFollowItsChanges()
+	{
+		TestWorld.Reset();
+		TestWorld.Frames(15);
+		ObjectText coins = SceneText<ControlMoneyIngame>();
+		coins.GetComponent<ControlMoneyIngame>().useCoin = true;
+		ObjectText stars = SceneText<ControlStars>();
+		ObjectText level = SceneText<ControlLevel>();
+		TestWorld.Frames(2);
+		Assert.Equal("~0", coins.getText());
+		Assert.Equal("0/63", stars.getText());
+		Assert.Equal("1", level.getText());
+
+		for (uint i = 0; i < 3; i++)
+			ACCOUNT.AddResults(i, 3, 10, 90f);
+		ACCOUNT.AddMoney(new Money() { ingame = 25 });
+		Assert.Equal("~25", coins.getText());
+		Assert.Equal("9/63", stars.getText());
+		Assert.Equal("2", level.getText());
+		ObjectText kills = SceneText<ControlEnemyCount>();
+		TestWorld.Frames(2);
+		Assert.Equal("30", kills.getText());
+	}
+
+	[Fact]
 	public void CrossingNineStarsShowsTheLevelUpBeforeTheResults()
 	{
 		TestWorld.Reset();
@@ -194,5 +273,28 @@ public class ScreenTests
 		Assert.Equal("scene-arena-72", SCENE.currentScene.name);
 		One<GAME>();
 		Assert.Equal("SCENE-02", GAME.arenaID);
+	}
+
+	[Fact]
+	public void ATallerScreenWidensTheViewAndEdgeObjectsFollow()
+	{
+		TestWorld.Reset();
+		Screen.width = 720;
+		Screen.height = 1280;
+		TestWorld.Frames(1);
+		Assert.Equal(384f * 1280 / 720, Camera.main.orthographicSize, 3);
+
+		ObjectOnSide corner = new GameObject("corner").AddComponent<ObjectOnSide>();
+		corner.alignX = ObjectOnSide.AlignX.RIGHT;
+		corner.alignY = ObjectOnSide.AlignY.TOP;
+		ObjectUnderBanner bottom = new GameObject("bottom").AddComponent<ObjectUnderBanner>();
+		TestWorld.Frames(2);
+		Assert.Equal(384f, corner.transform.position.x, 3);
+		Assert.Equal(Camera.main.orthographicSize, corner.transform.position.y, 3);
+		Assert.Equal(-Camera.main.orthographicSize, bottom.transform.position.y, 3);
+
+		Screen.height = 1024;
+		TestWorld.Frames(1);
+		Assert.Equal(384f * 1024 / 720, corner.transform.position.y, 3);
 	}
 }

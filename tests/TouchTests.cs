@@ -124,4 +124,69 @@ public class TouchTests
 		TestWorld.Frames(30);
 		Assert.Equal(1f, obj.renderer.material.color.a);
 	}
+
+	static GameObject LastEnemy(GAME game)
+	{
+		return (GameObject)game.GetEnemiesList()[game.GetEnemiesList().Count - 1];
+	}
+
+	[Fact]
+	public void EnemiesWaitTheirPrepareTimeThrowAmmoThatDiesOnHitAndBreakIntoPieces()
+	{
+		TestWorld.Reset();
+		ACCOUNT.AddWeapongCount("MINE", 1); // the arena then waits for its start button: no other enemy comes
+		GAME game = TestWorld.Arena(1);
+		TestWorld.Frames(2);
+		FighterTower home = (FighterTower)Object.FindObjectsOfType(typeof(FighterTower))[0];
+		game.GenerateEnemy("ZOMBIE_HALF0", new Vector3(-200, -300, 0));
+		Transform crawler = LastEnemy(game).transform;
+		TestWorld.Frames(2);
+		Vector3 placed = crawler.position;
+		TestWorld.Frames(20);
+		Assert.Equal(placed, crawler.position);
+		TestWorld.Frames(20);
+		Assert.NotEqual(placed, crawler.position);
+		TestWorld.TapWorld(crawler.position.x, crawler.position.y);
+
+		game.GenerateEnemy("ZOMBIE_ALPENIST", new Vector3(200, -300, 0));
+		GameObject climber = LastEnemy(game);
+		TestWorld.Frames(160);
+		GameObject axe = LastEnemy(game);
+		Assert.StartsWith("ZOMBIE_KIRKA", axe.name);
+		TestWorld.Frames(60);
+		Assert.True(axe == null, "the axe is gone");
+		Assert.Equal(295f, home.getHealth());
+
+		Vector3 p = climber.transform.position;
+		TestWorld.TapWorld(p.x, p.y);
+		Assert.True(climber == null, "the climber is gone");
+		Assert.StartsWith("ZOMBIE_KIRKA", LastEnemy(game).name);
+	}
+
+	[Fact]
+	public void TowerFencesItselfWithWiresThatSlowAnEnemyWalkingThrough()
+	{
+		TestWorld.Reset();
+		ACCOUNT.AddWeapongCount("MINE", 1);
+		GAME game = TestWorld.Arena(10);
+		TestWorld.Frames(2);
+		Vector3 home = GameObject.FindGameObjectWithTag("HOME").transform.position;
+		Assert.Equal(8, game.GetObstacles().Length);
+		foreach (FighterWeapong wire in game.GetObstacles())
+		{
+			float r = ((Vector2)(wire.transform.position - home)).magnitude;
+			Assert.True(r >= 130 && r <= 150, wire.name + " at " + r);
+		}
+
+		game.GenerateEnemy("ZOMBIE_MAN", new Vector3(0, 0, 0));
+		Transform enemy = LastEnemy(game).transform;
+		TestWorld.Frames(2);
+		float y = enemy.position.y;
+		TestWorld.Frames(10);
+		float free = enemy.position.y - y;
+		TestWorld.Frames(60);
+		y = enemy.position.y;
+		TestWorld.Frames(10);
+		Assert.Equal(0.3f * free, enemy.position.y - y, 2);
+	}
 }
