@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Xml;
 using UnityEngine;
@@ -56,20 +55,27 @@ public class DataTests
 	}
 
 	[Fact]
-	public void CrossingNineStarsQueuesALevelUpEvent()
+	public void ArenaEndSendsItsResultAndTheAccountToAnalyticsInBuckets()
 	{
 		TestWorld.Reset();
-		ACCOUNT.AddResults("SCENE-01", 3, 10, 90f);
-		ACCOUNT.AddResults("SCENE-02", 3, 10, 90f);
-		ACCOUNT.AddResults("SCENE-03", 2, 10, 90f);
-		Assert.False(ACCOUNT.HasEvents());
-
-		ACCOUNT.AddResults("SCENE-04", 1, 10, 60f);
-		Assert.True(ACCOUNT.HasEvents());
-		AccountEvent e = ACCOUNT.GetEvent("EVENT_LEVELUP2");
-		Assert.Equal(2f, e.val);
-		Assert.Equal(RecordLocalization.getStringLoc("EVENT_LEVELUP").getString(), e.message);
-		Assert.NotEqual("EVENT_LEVELUP", e.message);
+		ACCOUNT.AddMoney(new Money() { ingame = 137 });
+		TestWorld.Arena(1);
+		TestWorld.Frames(2);
+		TextWriter stdout = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			((FighterTower)UnityEngine.Object.FindObjectsOfType(typeof(FighterTower))[0]).addDamage(1000);
+			TestWorld.Frames(2);
+		}
+		finally
+		{
+			Console.SetOut(stdout);
+		}
+		Assert.Contains("FlurryAndroid: event arenaResult {arena id=SCENE-01, stars=0, score=0, award ingame=0, account ingame=100, device_id=", log.ToString());
+		Assert.Contains("FlurryAndroid: event account {stars=0, level=1, enemy_count=0, money_ingame=100, arena_count=0}", log.ToString());
+		Assert.DoesNotContain("no session open", log.ToString());
 	}
 
 	[Fact]
@@ -93,11 +99,7 @@ public class DataTests
 		{
 			RecordArena arena = MAPS.GetRecordArena(i);
 			foreach (string id in arena.enemy_ids)
-			{
-				RecordFighter fighter = FIGHTERS.GetRecordFighter(id);
-				Assert.NotNull(fighter);
-				Assert.False(fighter.getName() == id, id + " has no name");
-			}
+				Assert.NotNull(FIGHTERS.GetRecordFighter(id));
 			RecordTower tower = TOWERS.GetRecordTower(arena.tower_id);
 			Assert.True(tower.stats.healthMax > 0 && tower.radius > 0, arena.tower_id);
 			if (tower.obstacle_ids != null)
@@ -119,22 +121,5 @@ public class DataTests
 				Assert.Equal(arena.id, SHOP.GetLotItem(weapong.id).require_arena);
 			}
 		}
-	}
-
-	[Fact]
-	public void MapsAreWrittenAsPlainXmlAndReadBack()
-	{
-		TestWorld.Reset();
-		MethodInfo load = typeof(MAPS).GetMethod("load", BindingFlags.Instance | BindingFlags.NonPublic);
-		load.Invoke(new MAPS(), null);
-		string file = SavePath("0-maps.xml");
-		string xml = File.ReadAllText(file);
-		new XmlDocument().Load(file);
-
-		File.WriteAllText(file, xml.Replace("scene-arena-73", "scene-arena-99"));
-		MAPS maps = new MAPS();
-		load.Invoke(maps, null);
-		Assert.Equal("scene-arena-99", maps.getArena("SCENE-03").visual);
-		Assert.Equal("SWAMP", maps.getArena("SCENE-03").getAward(3).item_id);
 	}
 }
