@@ -61,21 +61,14 @@ public class DataTests
 		ACCOUNT.AddMoney(new Money() { ingame = 137 });
 		TestWorld.Arena(1);
 		TestWorld.Frames(2);
-		TextWriter stdout = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
+		string log = TestWorld.Logged(() =>
 		{
 			((FighterTower)UnityEngine.Object.FindObjectsOfType(typeof(FighterTower))[0]).addDamage(1000);
 			TestWorld.Frames(2);
-		}
-		finally
-		{
-			Console.SetOut(stdout);
-		}
-		Assert.Contains("FlurryAndroid: event arenaResult {arena id=SCENE-01, stars=0, score=0, award ingame=0, account ingame=100, device_id=", log.ToString());
-		Assert.Contains("FlurryAndroid: event account {stars=0, level=1, enemy_count=0, money_ingame=100, arena_count=0}", log.ToString());
-		Assert.DoesNotContain("no session open", log.ToString());
+		});
+		Assert.Contains("FlurryAndroid: event arenaResult {arena id=SCENE-01, stars=0, score=0, award ingame=0, account ingame=100, device_id=", log);
+		Assert.Contains("FlurryAndroid: event account {stars=0, level=1, enemy_count=0, money_ingame=100, arena_count=0}", log);
+		Assert.DoesNotContain("no session open", log);
 	}
 
 	[Fact]

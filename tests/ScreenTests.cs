@@ -34,11 +34,7 @@ public class ScreenTests
 	// Sounds come only from Resources: load them from a folder of this test's own.
 	static AudioClip Clip(string name, float length)
 	{
-		string saved = Engine.ResourcesPath;
-		string folder = System.IO.Path.Combine(TestWorld.SaveFolder, "Resources");
-		System.IO.Directory.CreateDirectory(folder);
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, name + ".clip"), length.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		Engine.ResourcesPath = folder;
+		string saved = TestWorld.OwnResources(name + ".clip", length.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		AudioClip clip = Resources.Load(name) as AudioClip;
 		Engine.ResourcesPath = saved;
 		return clip;

@@ -40,6 +40,43 @@ public static class TestWorld
 		}
 	}
 
+	/// <summary>
+	/// Points Resources at a folder of this test's own holding the given files (path and text in
+	/// pairs) and returns the game's folder, to be set back.
+	/// </summary>
+	public static string OwnResources(params string[] files)
+	{
+		string saved = Engine.ResourcesPath;
+		string folder = Path.Combine(SaveFolder, "Resources");
+		for (int i = 0; i < files.Length; i += 2)
+		{
+			string file = Path.Combine(folder, files[i]);
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllText(file, files[i + 1]);
+		}
+		Engine.ResourcesPath = folder;
+		return saved;
+	}
+
+	/// <summary>
+	/// What the game logs while the action runs.
+	/// </summary>
+	public static string Logged(Action action)
+	{
+		TextWriter stdout = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(stdout);
+		}
+		return log.ToString();
+	}
+
 	public static void Frames(int n)
 	{
 		for (int i = 0; i < n; i++)

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -78,11 +77,7 @@ public class TextTests
 	{
 		TestWorld.Reset();
 		// The material's texture "buttons" has an atlas: the pictures take their sizes from it.
-		string dir = Path.Combine(Path.GetTempPath(), "text-tests-" + System.Guid.NewGuid());
-		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, "button.mat"), "texture=buttons\n");
-		File.WriteAllText(Path.Combine(dir, "buttons.png"), "");
-		File.WriteAllText(Path.Combine(dir, "buttons.plist.xml"), "<?xml version=\"1.0\"?><plist version=\"1.0\"><dict>"
+		string resources = TestWorld.OwnResources("button.mat", "texture=buttons\n", "buttons.png", "", "buttons.plist.xml", "<?xml version=\"1.0\"?><plist version=\"1.0\"><dict>"
 			+ "<key>frames</key><dict>"
 			+ "<key>off</key><dict><key>spriteOffset</key><string>{0,0}</string><key>spriteSize</key><string>{100,40}</string>"
 			+ "<key>textureRect</key><string>{{0,0},{100,40}}</string></dict>"
@@ -90,8 +85,6 @@ public class TextTests
 			+ "<key>textureRect</key><string>{{0,40},{90,30}}</string></dict></dict>"
 			+ "<key>metadata</key><dict><key>size</key><string>{128,128}</string></dict></dict></plist>");
 		// Only the button is built from that folder: the atlas is read when its sprite wakes.
-		string resources = Engine.ResourcesPath;
-		Engine.ResourcesPath = dir;
 		GameObject go = new GameObject("button");
 		go.transform.parent = ObjBase.ROOT.transform;
 		go.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
@@ -99,7 +92,6 @@ public class TextTests
 		SpriteTextureMap2D spr = go.AddComponent<SpriteTextureMap2D>();
 		go.AddComponent<ObjectButtonSprite>();
 		Engine.ResourcesPath = resources;
-		Directory.Delete(dir, true);
 
 		TestWorld.Frames(1);
 		Assert.Equal("off", spr.getPictureName());

@@ -17,11 +17,7 @@ public class TouchTests
 	// Materials come only from Resources: load one from a folder of this test's own.
 	static Material TestMaterial()
 	{
-		string saved = Engine.ResourcesPath;
-		string folder = System.IO.Path.Combine(TestWorld.SaveFolder, "Resources");
-		System.IO.Directory.CreateDirectory(folder);
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "fade.mat"), "");
-		Engine.ResourcesPath = folder;
+		string saved = TestWorld.OwnResources("fade.mat", "");
 		Material material = Resources.Load("fade") as Material;
 		Engine.ResourcesPath = saved;
 		return material;
@@ -135,13 +131,12 @@ public class TouchTests
 		obj.AddComponent<ObjectMessageSender>().onTapMessageSet = new[] { "STEP-1", "STEP-2", "STEP-3" };
 		obj.SetActive(true);
 		TestWorld.Frames(1);
-		System.IO.TextWriter output = System.Console.Out;
-		System.IO.StringWriter log = new System.IO.StringWriter();
-		System.Console.SetOut(log);
-		for (int i = 0; i < 5; i++)
-			TestWorld.TapWorld(0, 0);
-		System.Console.SetOut(output);
-		string[] sent = System.Array.FindAll(log.ToString().Split('\n'), line => line.StartsWith("ROOT catched message: STEP-"));
+		string log = TestWorld.Logged(() =>
+		{
+			for (int i = 0; i < 5; i++)
+				TestWorld.TapWorld(0, 0);
+		});
+		string[] sent = System.Array.FindAll(log.Split('\n'), line => line.StartsWith("ROOT catched message: STEP-"));
 		Assert.Equal(new[] { "ROOT catched message: STEP-1", "ROOT catched message: STEP-2", "ROOT catched message: STEP-3" }, System.Array.ConvertAll(sent, line => line.Trim()));
 		Assert.False(obj.collider.enabled);
 	}
@@ -205,12 +200,7 @@ public class TouchTests
 	public void ExplosionLeavesItsCrashSpriteDrawnWithItsTexturesMaterial()
 	{
 		TestWorld.Reset();
-		string saved = Engine.ResourcesPath;
-		string folder = System.IO.Path.Combine(TestWorld.SaveFolder, "Resources");
-		System.IO.Directory.CreateDirectory(System.IO.Path.Combine(folder, "art"));
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "art", "blast.png"), "");
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "blast.mat"), "texture=art/blast\n");
-		Engine.ResourcesPath = folder;
+		string saved = TestWorld.OwnResources("art/blast.png", "", "blast.mat", "texture=art/blast\n");
 		GameObject barrel = Under(ObjBase.ROOT.transform, "barrel", new Vector3(0, 0, 0), 100);
 		barrel.AddComponent<MeshRenderer>().material = Resources.Load("blast") as Material;
 		ObjectExplosion2D explosion = barrel.AddComponent<ObjectExplosion2D>();
