@@ -42,4 +42,23 @@ public class StartTests
 		Assert.Equal(3u, ACCOUNT.GetStars("SCENE-01"));
 		Assert.Equal(coins, ACCOUNT.getMoney().ingame);
 	}
+
+	[Fact]
+	public void WeaponButtonSelectsItsWeaponWhichATapOnTheFieldDropsAndCountsDown()
+	{
+		TestWorld.Reset();
+		ACCOUNT.AddWeapongCount(WEAPONGS.MINE, 2);
+		TestWorld.Arena(1);
+		TestWorld.Tap(384, 112);
+		TestWorld.Tap(584, 82);
+		TestWorld.Frames(40);
+		TestWorld.TapWorld(0, 0);
+		Assert.Equal(1u, ACCOUNT.GetWeapongCount(WEAPONGS.MINE));
+
+		TestWorld.Frames(40);
+		TestWorld.Tap(584, 82);
+		TestWorld.Frames(2);
+		Assert.Equal(1u, ACCOUNT.GetWeapongCount(WEAPONGS.MINE));
+		Assert.Equal("1", ObjBase.findWithNameDeep(GameObject.Find("weapong-MINE"), "txt-count").GetComponent<ObjectText>().getText());
+	}
 }
