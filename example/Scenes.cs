@@ -10,6 +10,8 @@ public static class Scenes
 		GameObject root = new GameObject(sceneName);
 		if (sceneName.StartsWith("scene-arena"))
 			BuildArena(root);
+		if (sceneName.StartsWith("scene-comics"))
+			root.AddComponent<SceneComics>();
 		root.AddComponent<SCENE>();
 	}
 

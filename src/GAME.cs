@@ -324,13 +324,13 @@ public class GAME : TouchObject
   protected override void Update_This ()
   {
     float curTime = Time.time - startTime;
-    // The game starts by itself only while not yet started and both lists are null. Otherwise the
-    // "START-GAME" message starts it.
+    // The game starts by itself only while not yet started and both lists are null, by sending the
+    // "START-GAME" message as the start button does. Otherwise that button's message starts it.
     if ((startTime < 0) && (ACCOUNT.GetWeapongList() == null) && (SHOP.GetLotItems() == null))
     {
       findWithNameDeep("button-start").GetComponent<TouchObject>().activateOnTap();
       ObjBase.Delete(findWithNameDeep("TXT-PREPARE"));
-      StartGame();
+      SendMessage("START-GAME");
     }
     else if (pauseCount <= 0)
     {

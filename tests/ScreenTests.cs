@@ -193,8 +193,6 @@ public class ScreenTests
 		ObjBase.SendMessageUp("SCENE-COMICS:scene-comics");
 		TestWorld.Frames(15);
 		Assert.Equal("scene-comics", SCENE.currentScene.name);
-		// the comics scene holds its script, as its scene file would
-		SCENE.currentScene.gameObject.AddComponent<SceneComics>();
 
 		ObjBase.SendMessageUp("COMICS-FINISH");
 		TestWorld.Frames(15);

@@ -61,4 +61,21 @@ public class StartTests
 		Assert.Equal(1u, ACCOUNT.GetWeapongCount(WEAPONGS.MINE));
 		Assert.Equal("1", ObjBase.findWithNameDeep(GameObject.Find("weapong-MINE"), "txt-count").GetComponent<ObjectText>().getText());
 	}
+
+	[Fact]
+	public void SwampBoughtInAnArenaThatStartedByItselfIsSelectedAndDropped()
+	{
+		TestWorld.Reset();
+		ACCOUNT.AddMoney(new Money() { ingame = 20 });
+		TestWorld.Arena(1);
+		TestWorld.Frames(15);
+		TestWorld.Tap(64, 157);
+		TestWorld.Frames(15);
+		TestWorld.Tap(384, 342);
+		TestWorld.Frames(40);
+		Assert.Equal(1u, ACCOUNT.GetWeapongCount(WEAPONGS.SWAMP));
+
+		TestWorld.TapWorld(0, 40);
+		Assert.Equal(0u, ACCOUNT.GetWeapongCount(WEAPONGS.SWAMP));
+	}
 }
