@@ -74,6 +74,7 @@ public class StartTests
 		TestWorld.Tap(384, 342);
 		TestWorld.Frames(40);
 		Assert.Equal(1u, ACCOUNT.GetWeapongCount(WEAPONGS.SWAMP));
+		Assert.False(ObjBase.findWithNameDeep(GameObject.Find("weapong-SWAMP"), "button-add").activeSelf);
 
 		TestWorld.TapWorld(0, 40);
 		Assert.Equal(0u, ACCOUNT.GetWeapongCount(WEAPONGS.SWAMP));
