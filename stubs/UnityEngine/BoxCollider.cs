@@ -25,7 +25,7 @@ namespace UnityEngine
 
 		internal override void GetBox(out Vector3 worldCenter, out Vector3 half)
 		{
-			Vector3 s = LossyScale();
+			Vector3 s = transform.lossyScale;
 			worldCenter = transform.position + transform.rotation * new Vector3(center.x * s.x, center.y * s.y, center.z * s.z);
 			half = new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), Math.Abs(size.z * s.z)) / 2f;
 		}

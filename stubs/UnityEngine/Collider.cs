@@ -19,15 +19,6 @@ namespace UnityEngine
 			half = Vector3.zero;
 		}
 
-		/// <summary>Product of the local scales up the hierarchy.</summary>
-		internal Vector3 LossyScale()
-		{
-			Vector3 s = Vector3.one;
-			for (Transform t = transform; t != null; t = t.parent)
-				s = new Vector3(s.x * t.localScale.x, s.y * t.localScale.y, s.z * t.localScale.z);
-			return s;
-		}
-
 		internal bool Overlaps(Collider other)
 		{
 			Vector3 c1, h1, c2, h2;

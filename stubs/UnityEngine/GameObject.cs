@@ -67,11 +67,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T GetComponent<T>() where T : Component
-		{
-			foreach (Component c in components) if (!c.dead && c is T) return (T)c;
-			return null;
-		}
+		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 
 		/// <summary>The first component whose class (or a base class) has that name.</summary>
 		public Component GetComponent(string type)

@@ -9,7 +9,7 @@ namespace UnityEngine
 
 		internal override void GetBox(out Vector3 center, out Vector3 half)
 		{
-			Vector3 s = LossyScale();
+			Vector3 s = transform.lossyScale;
 			float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
 			center = transform.position;
 			half = new Vector3(r, r, r);

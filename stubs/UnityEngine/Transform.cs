@@ -34,7 +34,8 @@ namespace UnityEngine
 			return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
 		}
 
-		Vector3 lossyScale { get { return parentT == null ? localScl : Scale(parentT.lossyScale, localScl); } }
+		/// <summary>Product of the local scales up the hierarchy.</summary>
+		internal Vector3 lossyScale { get { return parentT == null ? localScl : Scale(parentT.lossyScale, localScl); } }
 
 		/// <summary>A point in this transform's local space, in world space.</summary>
 		Vector3 ToWorld(Vector3 p)
@@ -91,7 +92,7 @@ namespace UnityEngine
 		/// <summary>Turns about a local axis by an angle in radians.</summary>
 		public void RotateAroundLocal(Vector3 axis, float angle)
 		{
-			localRot = localRot * Quaternion.AngleAxis(angle * 180f / Mathf.PI, axis);
+			localRotation = localRot * Quaternion.AngleAxis(angle * 180f / Mathf.PI, axis);
 		}
 	}
 }
