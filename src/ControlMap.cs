@@ -45,6 +45,7 @@ public class ControlMap : ObjBase {
         else {
             this.currPanelN = Mathf.FloorToInt( ACCOUNT.GetCompleteArenaCount() / this.screensOnPage );
         }
+        this.currPanelN = Mathf.Min( this.currPanelN, this.pages.Length - 1 );
 
         this.MoveTo( this.currPanelN, 0f );
 

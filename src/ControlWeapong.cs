@@ -118,7 +118,9 @@ public class ControlWeapong : MenuClass {
         if ( !this.isOn ) {
             this.SendSetWeapongMessage( false );
         }
-        PUBLIC.OutMenuBuy( this.weapong.id );
+        if ( this.weapong != null ) {
+            PUBLIC.OutMenuBuy( this.weapong.id );
+        }
     }
 
     void OnClick() {

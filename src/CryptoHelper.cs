@@ -60,7 +60,8 @@ public class CryptoHelper
 			byte[] decryptedText = new byte[encryptedData.Length];
 			using (CryptoStream cs = new CryptoStream(encryptedStream, aesAlg.CreateDecryptor(key, IV), CryptoStreamMode.Read))
 			{
-				cs.Read(decryptedText, 0, decryptedText.Length);
+				int read = 0, n;
+				while ((n = cs.Read(decryptedText, read, decryptedText.Length - read)) > 0) read += n;
 			}
 			return decryptedText;
 		}

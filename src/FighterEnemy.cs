@@ -23,7 +23,7 @@ public class FighterEnemy : TouchObject
 	
 	private ArrayList steped_ids = new ArrayList();
 	private static float lastAudioTime = 0f;
-	private float lastShoutTime = Time.time;
+	private float lastShoutTime;
 	#endregion
 	
 	#region GET/SET
@@ -85,7 +85,7 @@ public class FighterEnemy : TouchObject
 		
 		home = GameObject.FindWithTag("HOME").GetComponent<FighterTower>();
 		
-		startTime = Time.time;
+		startTime = lastShoutTime = Time.time;
 		
 		if(this.recordFighter.prepare_time > 0)
 		{

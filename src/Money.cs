@@ -15,11 +15,9 @@ public class Money{
 		return new Money{ingame=this.ingame+money.ingame,real=this.real+money.real,special=this.special+money.special};
 	}
 	public bool More(Money money){
-		// The three currencies are packed into one float with real weighted highest. Float
-		// precision is about 7 digits, so small ingame differences vanish once real or special are
-		// non-zero.
-		float c = this.real*1E11f + this.special*1E6f + this.ingame;
-		float c1 = money.real*1E11f + money.special*1E6f + money.ingame;
+		// The three currencies are packed into one long with real weighted highest.
+		long c = this.real*100000000000L + this.special*1000000L + this.ingame;
+		long c1 = money.real*100000000000L + money.special*1000000L + money.ingame;
 		if(c>c1)
 			return true;
 		return false;

@@ -324,7 +324,7 @@ public class ObjBase : MonoBehaviour {
 	/// right away, not at the end of the frame.
 	/// </summary>
 	private static void deleteObj( GameObject gameObj ){
-		for(int i=0;i<gameObj.transform.GetChildCount();i++){
+		for(int i=gameObj.transform.GetChildCount()-1;i>=0;i--){
 			GameObject childObj = gameObj.transform.GetChild(i).gameObject;
 			deleteObj(childObj);
 		}

@@ -31,16 +31,18 @@ public class ObjectAnimator : TouchObject {
 		if(animation!=null && animation.clip!=null){
 			InitAudioList();
 			
-			baseSpeed = getSpeed();
+			// A Reset keeps the speed read on the first Awake, before speedRate was applied to it.
+			if(clipName==null)
+				baseSpeed = getSpeed();
 			clipName = animation.clip.name;
 			setSpeed(baseSpeed*speedRate);
 		}
 	}
 	void InitAudioList(){
 		if(audioAcionList!=null && audioAcionList.Length>0){
-			if(audioAction!=null){
-				// The inspector clip audioAction is added to the list, then one clip is picked at
-				// random.
+			if(audioAction!=null && clipName==null){
+				// On the first Awake the inspector clip audioAction is added to the list; then, and
+				// on each Reset, one clip is picked at random.
 				AudioClip[] _tempArr = new AudioClip[audioAcionList.Length+1];
 				audioAcionList.CopyTo(_tempArr,0);
 				_tempArr[_tempArr.Length-1] = audioAction;
@@ -110,8 +112,12 @@ public class ObjectAnimator : TouchObject {
 	}
 	
 	protected override void onTapAction(){
-		// A tap is ignored while the delay hasn't passed or the clip's sound is still playing.
-		if(dTime>=delayAnimation){
+		// With onClickPause set, a tap on a playing clip pauses it. Any other tap is ignored while
+		// the delay hasn't passed or the clip's sound is still playing.
+		if(onClickPause>0 && isPlaying){
+			pausePlay(onClickPause);
+		}
+		else if(dTime>=delayAnimation){
 			if(audio==null || !audio.isPlaying){
 				// Each tap after the first reverses direction. Backward play starts from the end
 				// of the clip.
@@ -124,10 +130,6 @@ public class ObjectAnimator : TouchObject {
 				firstPlay = false;
 				startPlay();
 			}
-		}
-		
-		if(onClickPause>0){
-			pausePlay(onClickPause);
 		}
 	}
 	protected override void Update_This () {

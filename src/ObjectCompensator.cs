@@ -17,7 +17,7 @@ public class ObjectCompensator : ObjBase
 	void Update ()
 	{
 		Vector3 rot = rateXYZ*Time.deltaTime;
-		GameObject mainObj = transform.parent.gameObject;
+		Transform mainObj = transform.parent;
 		if(mainObj!=null) {
 			Quaternion mainRot = transform.rotation;
 			Quaternion localRot = transform.localRotation;

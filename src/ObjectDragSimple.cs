@@ -35,11 +35,10 @@ public class ObjectDragSimple : TouchObject
 	protected override void Update_This ()
 	{
 		// On release, snaps back only if dragged more than 10 units in XY; otherwise it settles
-		// exactly at the start.
+		// exactly at the start. Both happen once, on the frame the touch ends.
 		if(!isTouchID(GetInstanceID())) {
-			touched = false;
 			speed = 0;
-			if(backOnrelease) {
+			if(backOnrelease && touched) {
 				if(((Vector2)transform.position - (Vector2)startPos).magnitude>10) {
 					goBack();
 				}
@@ -47,6 +46,7 @@ public class ObjectDragSimple : TouchObject
 					goComplete();
 				}
 			}
+			touched = false;
 		}
 		
 		if(touched) {

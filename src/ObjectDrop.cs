@@ -155,6 +155,7 @@ public class ObjectDrop : TouchObject
 		// Skips physics for a zero drag.
 		if(v.magnitude>0) {
 			rigidbody.WakeUp();
+			rigidbody.useGravity = useGravity;
 			rigidbody.AddForce(v, ForceMode.Impulse);
 			rigidbody.AddTorque(Vector3.back*v.magnitude*100);
 		}

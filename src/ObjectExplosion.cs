@@ -121,7 +121,7 @@ public class ObjectExplosion : TouchObject
 	{
 		// Gives a magnitude between 0.01 and 0.02 times pieceSpeed with a random sign, e.g. with
 		// 200 the result is between -4 and -2 or between 2 and 4.
-		return 0.02f*pieceSpeed*(Random.Range(-1f,-0.5f)+2*Mathf.Round(Random.Range(0,1f)));
+		return 0.02f*pieceSpeed*Random.Range(-1f,-0.5f)*(1-2*Mathf.Round(Random.Range(0,1f)));
 	}
 	
 	//-----------------------------------------------------

@@ -49,20 +49,19 @@ public class ObjectFade : TouchObject
 		if (da != 0f && isOn)
 		{
 			Color c = renderer.material.color;
-			// da is ±1, so one full 0→1 sweep takes fadeTime seconds. Alpha is clamped at 0 but
-			// not at 1.
-			c.a = Mathf.Max(0f, c.a + da*Time.deltaTime/fadeTime);
+			// da is ±1, so one full 0→1 sweep takes fadeTime seconds. Alpha is clamped to
+			// alphaMin..alphaMax.
+			c.a = Mathf.Min(alphaMax, Mathf.Max(alphaMin, c.a + da*Time.deltaTime/fadeTime));
 			alpha = c.a;
 			renderer.material.color = c;
 			
-			// The end checks use 0 and 1, not alphaMin and alphaMax.
-			if (da < 0f && c.a <= 0f)
+			if (da < 0f && c.a <= alphaMin)
 			{
 				if (messageFadeFinish != null) SendMessage(messageFadeFinish);
 				if (!loop) { da = 0f; isOn = false; }
 				else da = -da;
 			}
-			if (da > 0f && c.a >= 1f)
+			if (da > 0f && c.a >= alphaMax)
 			{
 				if (messageRiseFinish != null) SendMessage(messageRiseFinish);
 				if (!loop) { da = 0f; isOn = false; }

@@ -25,13 +25,13 @@ public class ObjectFadeUpDown : TouchObject
 		if (startFromAwake) startFade();
 	}
 
-	private void startFade()
+	private void startFade(float delay = 0f)
 	{
 		// Each call targets the end opposite to the current one.
 		if (alfaCurrent != alfaFrom) alfaCurrent = alfaFrom;
 		else alfaCurrent = alfaTo;
 		
-		iTween.FadeTo (gameObject, ObjBase.Hash("alpha", alfaCurrent, "time", fadeTime, 
+		iTween.FadeTo (gameObject, ObjBase.Hash("alpha", alfaCurrent, "time", fadeTime, "delay", delay,
 		                                        "easetype", "linear", 
 		                                        "oncompletetarget", gameObject, "oncomplete", "onFadeComplete"));		
 	}
@@ -40,7 +40,7 @@ public class ObjectFadeUpDown : TouchObject
 	{
 		if (loop)
 		{
-			startFade();
+			startFade(loopDelay);
 		}
 		else if (fadeFrondAndBack)
 		{

@@ -52,7 +52,8 @@ public class ObjectHorovod : TouchObject
 		x0 = (maxX + minX)/2;
 		y0 = (maxY + minY)/2;
 		
-		// With no spread on an axis, a or b is 0, which gives a zero denominator in rate.
+		// With no spread on an axis, a or b is 0; a child with a zero ellipse radius sits on the
+		// centre and gets rate 0.
 		a = Mathf.Abs(maxX - minX)/2;
 		b = Mathf.Abs(maxY - minY)/2;
 		
@@ -67,7 +68,7 @@ public class ObjectHorovod : TouchObject
 			float pl1 = Mathf.Sqrt(Mathf.Pow(v3.x - x0, 2)+Mathf.Pow(v3.y - y0, 2));
 			// The square root of the radius ratio keeps inner children inside, e.g. a ratio of
 			// 0.25 gives rate 0.5.
-			rate[i] = Mathf.Sqrt(pl1/plAngle);
+			rate[i] = plAngle > 0 ? Mathf.Sqrt(pl1/plAngle) : 0;
 		}
 	}
 	

@@ -77,6 +77,9 @@ public class ObjectMove : ObjBase
 					Vector3 mt = (Vector3)moveTo;
 					moveTo = moveFrom;
 					moveFrom = (Vector2)mt;
+					float st = scaleTo;
+					scaleTo = scaleFrom;
+					scaleFrom = st;
 					// Mirrors on x for mostly horizontal travel, on y otherwise, so the object
 					// faces its new direction.
 					if (Mathf.Abs(moveTo.x - moveFrom.x) > Mathf.Abs(moveTo.y - moveFrom.y))

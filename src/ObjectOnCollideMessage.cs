@@ -6,11 +6,10 @@ public class ObjectOnCollideMessage : ObjBase
 	public string[] ignoredNames;
 	void OnCollisionEnter(Collision collision)
 	{
-		// Nothing is sent unless ignoredNames has at least one entry.
-		if (onCollisionMessage != null && ignoredNames != null && ignoredNames.Length > 0)
+		if (onCollisionMessage != null)
 		{
 			bool ok = true;
-			for (int i=0; i<ignoredNames.Length; i++)
+			for (int i=0; ignoredNames != null && i<ignoredNames.Length; i++)
 			{
 				if (ignoredNames[i] == collision.collider.name)
 				{

@@ -15,8 +15,7 @@ public class ObjectRigid : TouchObject {
 		// never grows further.
 		if (dTime >= delayAnimation)
 		{
-			// The fixed 100 is applied; torqueForce is not read.
-			rigidbody.AddTorque(0f, 0f, 100f);
+			rigidbody.AddTorque(0f, 0f, torqueForce);
 			dTime = 0f;
 			print ("rigid torqued");
 		}

@@ -56,6 +56,8 @@ public class ObjectSlideShow : TouchObject {
 	private bool hasAnimation (GameObject obj)
 	{
 		bool ret = false;
+		// No slide, as when the first slide's prefab is missing, has no animation.
+		if (obj == null) return ret;
 		if (obj.animation != null)
 		{
 			ret = true;
@@ -74,6 +76,7 @@ public class ObjectSlideShow : TouchObject {
 	private bool isPlaying (GameObject obj)
 	{
 		bool ret = false;
+		if (obj == null) return ret;
 		if (obj.animation != null && obj.animation.isPlaying)
 		{
 			ret = true;
@@ -178,6 +181,8 @@ public class ObjectSlideShow : TouchObject {
 		}
 			
 		GameObject slideNew = getSlide(slideNum);
+		// A slide whose prefab is missing is skipped and the current one stays.
+		if (slideNew == null) return;
 		if (slide != null)
 		{
 			deleteSlide (slide);

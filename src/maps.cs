@@ -232,13 +232,15 @@ public class MAPS : XMLStoreClass
 	public int getArenaIndex(string arena_id)
 	{
 		int r_arena=-1;
+		int first = 0;
 		for(int i = 0;i<maplist.Length;i++)
 		{
 			for(int j = 0;j<maplist[i].arenas.Length;j++)
 			{
 				if(maplist[i].arenas[j].id == arena_id)
-					r_arena = i*maplist.Length+j;
+					r_arena = first+j;
 			}
+			first += maplist[i].arenas.Length;
 		}
 		return r_arena;
 	}

@@ -39,6 +39,14 @@ public class DataTests
 	}
 
 	[Fact]
+	public void MoneyIsComparedByRealThenSpecialThenIngameCoins()
+	{
+		Assert.True(new Money { real = 1, ingame = 6 }.More(new Money { real = 1, ingame = 5 }));
+		Assert.False(new Money { real = 1, ingame = 5 }.More(new Money { real = 1, ingame = 6 }));
+		Assert.True(new Money { real = 1 }.More(new Money { special = 99, ingame = 999 }));
+	}
+
+	[Fact]
 	public void ResultsKeepTheBestStarsAndAddKills()
 	{
 		TestWorld.Reset();

@@ -299,6 +299,62 @@ public class ScreenTests
 	}
 
 	[Fact]
+	public void MapOpensOnThePageAfterTheArenaJustWonButNotPastTheLastPage()
+	{
+		TestWorld.Reset();
+		ACCOUNT.AddResults("SCENE-02", 1, 10, 50f);
+		GAME.arenaID = "SCENE-02";
+		GameObject map = new GameObject("map");
+		map.transform.parent = SCENE.currentScene.transform;
+		GameObject[] pages = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			pages[i] = new GameObject(i.ToString());
+			pages[i].transform.position = new Vector3(768 * i, 0, 0);
+			pages[i].transform.parent = map.transform;
+		}
+		foreach (string name in new[] { "button-left", "button-right" })
+		{
+			GameObject button = new GameObject(name);
+			button.transform.parent = map.transform;
+			button.AddComponent<BoxCollider>();
+			button.AddComponent<SpriteTextureMap2D>();
+			button.AddComponent<ObjectButtonSprite>();
+		}
+		map.AddComponent<ControlMap>().screensOnPage = 1;
+		TestWorld.Frames(2);
+
+		Assert.Equal(-768f, pages[0].transform.position.x);
+		Assert.Equal(0f, pages[1].transform.position.x);
+		Assert.False(ObjBase.findWithNameDeep(map, "button-right").collider.enabled);
+	}
+
+	[Fact]
+	public void AWeaponButtonWithoutAKnownWeaponOpensNoBuyMenu()
+	{
+		TestWorld.Reset();
+		GameObject button = new GameObject("weapong-none");
+		button.transform.parent = SCENE.currentScene.transform;
+		button.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+		button.AddComponent<SpriteTextureMap2D>();
+		new GameObject("icon").transform.parent = button.transform;
+		button.transform.GetChild(0).gameObject.AddComponent<SpriteTextureMap2D>();
+		GameObject count = new GameObject("txt-count");
+		count.transform.parent = button.transform;
+		count.AddComponent<ObjectText>();
+		GameObject add = new GameObject("button-add");
+		add.transform.position = new Vector3(0, 75, -2);
+		add.transform.parent = button.transform;
+		add.AddComponent<BoxCollider>().size = new Vector3(60, 40, 1);
+		button.AddComponent<ControlWeapong>().SetWeapong("NONE");
+		TestWorld.Frames(2);
+
+		TestWorld.TapWorld(0, 75);
+		TestWorld.Frames(2);
+		Assert.Equal(0, Count<MenuBuyWeapong>());
+	}
+
+	[Fact]
 	public void ATallerScreenWidensTheViewAndEdgeObjectsFollow()
 	{
 		TestWorld.Reset();

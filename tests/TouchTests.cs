@@ -69,6 +69,7 @@ public class TouchTests
 		ObjectDragSimple drag = obj.AddComponent<ObjectDragSimple>();
 		drag.backOnrelease = true;
 		drag.moveRange = new Rect(-300, -300, 600, 600);
+		drag.onBackMessage = "DRAG-BACK";
 		TestWorld.Frames(1);
 
 		for (int i = 0; i <= 4; i++)
@@ -79,8 +80,9 @@ public class TouchTests
 		Assert.Equal(new Vector3(80, 120, 0), obj.transform.position);
 
 		Input.SetTouches();
-		TestWorld.Frames(30);
+		string log = TestWorld.Logged(() => TestWorld.Frames(30));
 		Assert.Equal(new Vector3(0, 0, 0), obj.transform.position);
+		Assert.Single(System.Array.FindAll(log.Split('\n'), line => line.StartsWith("ROOT catched message: DRAG-BACK")));
 	}
 
 	[Fact]
@@ -177,7 +179,8 @@ public class TouchTests
 		// the resting ball stops itself on its second frame
 		TestWorld.Frames(3);
 
-		float[] throws = new float[2];
+		// the second throw falls as the first: the reset after the first fall gives gravity back
+		float[] throws = new float[2], falls = new float[2];
 		for (int n = 0; n < 2; n++)
 		{
 			for (int i = 0; i <= 4; i++)
@@ -189,11 +192,14 @@ public class TouchTests
 			TestWorld.Frames(1);
 			Assert.Equal(0f, ball.rigidbody.velocity.x, 3);
 			throws[n] = ball.rigidbody.velocity.y;
-			TestWorld.Frames(60);
+			TestWorld.Frames(10);
+			falls[n] = ball.rigidbody.velocity.y;
+			TestWorld.Frames(50);
 			Assert.Equal(Vector3.zero, ball.transform.position);
 		}
 		Assert.True(throws[0] < -1000f, "thrown down: " + throws[0]);
 		Assert.InRange(throws[1], throws[0] - 5f, throws[0] + 5f);
+		Assert.InRange(falls[1], falls[0] - 1f, falls[0] + 1f);
 	}
 
 	[Fact]
@@ -226,6 +232,109 @@ public class TouchTests
 		TestWorld.Frames(1200);
 		Quaternion q = seat.transform.localRotation;
 		Assert.Equal(1f, Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w), 3);
+	}
+
+	[Fact]
+	public void AnimatorPlaysOnATapPausesOnATapWhilePlayingAndKeepsItsSpeedAndSoundsOverResets()
+	{
+		TestWorld.Reset();
+		string saved = TestWorld.OwnResources("moan.clip", "0.1", "groan.clip", "0.1");
+		AudioClip moan = Resources.Load("moan") as AudioClip;
+		AudioClip groan = Resources.Load("groan") as AudioClip;
+		Engine.ResourcesPath = saved;
+		// as a scene file holds it: the clip, rate and sounds are there before Awake
+		GameObject obj = Under(ObjBase.ROOT.transform, "zombie", new Vector3(0, 0, 0), 100);
+		obj.SetActive(false);
+		Animation anim = obj.AddComponent<Animation>();
+		anim.clipNames = new[] { "walk" };
+		anim.clipLengths = new[] { 2f };
+		ObjectAnimator animator = obj.AddComponent<ObjectAnimator>();
+		animator.speedRate = 2f;
+		animator.onClickPause = 1f;
+		animator.audioAcionList = new[] { moan };
+		animator.audioAction = groan;
+		obj.SetActive(true);
+		// its sound plays on awake, and a tap waits for it to end
+		TestWorld.Frames(5);
+
+		TestWorld.TapWorld(0, 0);
+		Assert.True(anim.isPlaying, "a tap plays the clip");
+		TestWorld.TapWorld(0, 0);
+		Assert.False(anim.isPlaying, "a tap while it plays pauses it");
+
+		animator.Reset();
+		animator.Reset();
+		Assert.Equal(2f, anim["walk"].speed);
+		Assert.Equal(2, animator.audioAcionList.Length);
+	}
+
+	[Fact]
+	public void FadeGoesDownAndUpBetweenItsOwnBounds()
+	{
+		TestWorld.Reset();
+		GameObject obj = Under(ObjBase.ROOT.transform, "fade", new Vector3(0, 0, 0), 100);
+		obj.AddComponent<MeshRenderer>().material = TestMaterial();
+		ObjectFade fade = obj.AddComponent<ObjectFade>();
+		fade.alphaMin = 0.2f;
+		fade.alphaMax = 0.8f;
+		TestWorld.Frames(1);
+
+		TestWorld.TapWorld(0, 0);
+		TestWorld.Frames(40);
+		Assert.Equal(0.2f, fade.getAlpha(), 3);
+		TestWorld.TapWorld(0, 0);
+		TestWorld.Frames(40);
+		Assert.Equal(0.8f, fade.getAlpha(), 3);
+	}
+
+	[Fact]
+	public void RigidTurnsByItsTorqueAndACollisionSendsItsMessageUnlessTheOtherIsIgnored()
+	{
+		TestWorld.Reset();
+		ObjectRigid[] wheels = new ObjectRigid[2];
+		for (int i = 0; i < 2; i++)
+		{
+			wheels[i] = Under(ObjBase.ROOT.transform, "wheel" + i, new Vector3(-200 + 400 * i, 0, 0), 100).AddComponent<ObjectRigid>();
+			wheels[i].rigidbody.useGravity = false;
+			wheels[i].torqueForce = 10 + 30 * i;
+		}
+		TestWorld.Frames(1);
+		Input.SetTouches(new Vector2(184, 512), new Vector2(584, 512));
+		TestWorld.Frames(1);
+		Input.SetTouches();
+		TestWorld.Frames(5);
+		Assert.InRange(wheels[1].transform.rotation.z / wheels[0].transform.rotation.z, 3.9f, 4.1f);
+
+		string[] logs = new string[2];
+		for (int i = 0; i < 2; i++)
+		{
+			ObjectOnCollideMessage bell = Under(ObjBase.ROOT.transform, "bell" + i, new Vector3(0, 300 * i, 0), 100).AddComponent<ObjectOnCollideMessage>();
+			bell.onCollisionMessage = "RUNG-" + i;
+			if (i == 1)
+				bell.ignoredNames = new[] { "ball" };
+			logs[i] = TestWorld.Logged(() =>
+			{
+				Under(ObjBase.ROOT.transform, "ball", new Vector3(20, 300 * i, 0), 100).AddComponent<Rigidbody>().useGravity = false;
+				TestWorld.Frames(2);
+			});
+		}
+		Assert.Contains("ROOT catched message: RUNG-0", logs[0]);
+		Assert.DoesNotContain("RUNG-1", logs[1]);
+	}
+
+	[Fact]
+	public void HorovodTurnsItsChildrenRoundAndKeepsOneOnItsCentreWhereItIs()
+	{
+		TestWorld.Reset();
+		GameObject ring = Under(ObjBase.ROOT.transform, "ring", new Vector3(0, 0, 0), 0);
+		Transform[] children = new Transform[3];
+		for (int i = 0; i < 3; i++)
+			children[i] = Under(ring.transform, "dancer" + i, new Vector3(0, 50 * i - 50, 0), 0).transform;
+		ring.AddComponent<ObjectHorovod>();
+		TestWorld.Frames(10);
+		Assert.NotEqual(50f, children[2].localPosition.y);
+		Assert.InRange(children[2].localPosition.y, -50f, 50f);
+		Assert.Equal(new Vector3(0, 0, 0), children[1].localPosition);
 	}
 
 	static GameObject LastEnemy(GAME game)
