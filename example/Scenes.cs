@@ -48,7 +48,7 @@ public static class Scenes
 	/// <summary>
 	/// A ControlWeapong button with the children it looks up (its buy button above it), set to its weapon.
 	/// </summary>
-	static void WeapongButton(GameObject root, string id, Vector3 pos)
+	public static void WeapongButton(GameObject root, string id, Vector3 pos)
 	{
 		GameObject button = Child(root, "weapong-" + id, null, pos);
 		button.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);

@@ -31,15 +31,6 @@ public class ScreenTests
 		return txt;
 	}
 
-	// Sounds come only from Resources: load them from a folder of this test's own.
-	static AudioClip Clip(string name, float length)
-	{
-		string saved = TestWorld.OwnResources(name + ".clip", length.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		AudioClip clip = Resources.Load(name) as AudioClip;
-		Engine.ResourcesPath = saved;
-		return clip;
-	}
-
 	[Fact]
 	public void QuestMessageFadesOutSwapsTheSceneForItsArenaAndFadesBackIn()
 	{
@@ -109,8 +100,8 @@ public class ScreenTests
 	{
 		TestWorld.Reset();
 		ObjectSoundPlayer player = new GameObject("player").AddComponent<ObjectSoundPlayer>();
-		player.sound = Clip("wind", 0.1f);
-		player.music = Clip("tune", 10f);
+		player.sound = TestWorld.Clip("wind", 0.1f);
+		player.music = TestWorld.Clip("tune", 10f);
 		TestWorld.Frames(10);
 		Assert.True(player.audio.isPlaying);
 		Assert.Same(player.music, SoundManager.MANAGER.audio.clip);
@@ -120,7 +111,7 @@ public class ScreenTests
 		Assert.False(player.audio.isPlaying);
 		ObjBase.mute = false;
 
-		AudioClip hit = Clip("hit", 1f);
+		AudioClip hit = TestWorld.Clip("hit", 1f);
 		ObjBase[] effects = { new GameObject("a").AddComponent<ObjBase>(), new GameObject("b").AddComponent<ObjBase>() };
 		foreach (ObjBase effect in effects)
 		{
@@ -333,20 +324,7 @@ public class ScreenTests
 	public void AWeaponButtonWithoutAKnownWeaponOpensNoBuyMenu()
 	{
 		TestWorld.Reset();
-		GameObject button = new GameObject("weapong-none");
-		button.transform.parent = SCENE.currentScene.transform;
-		button.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
-		button.AddComponent<SpriteTextureMap2D>();
-		new GameObject("icon").transform.parent = button.transform;
-		button.transform.GetChild(0).gameObject.AddComponent<SpriteTextureMap2D>();
-		GameObject count = new GameObject("txt-count");
-		count.transform.parent = button.transform;
-		count.AddComponent<ObjectText>();
-		GameObject add = new GameObject("button-add");
-		add.transform.position = new Vector3(0, 75, -2);
-		add.transform.parent = button.transform;
-		add.AddComponent<BoxCollider>().size = new Vector3(60, 40, 1);
-		button.AddComponent<ControlWeapong>().SetWeapong("NONE");
+		Scenes.WeapongButton(SCENE.currentScene.gameObject, "NONE", new Vector3(0, 0, -1));
 		TestWorld.Frames(2);
 
 		TestWorld.TapWorld(0, 75);

@@ -59,6 +59,18 @@ public static class TestWorld
 	}
 
 	/// <summary>
+	/// A sound of the given length: sounds come only from Resources, so it is loaded from a folder of
+	/// this test's own.
+	/// </summary>
+	public static AudioClip Clip(string name, float length)
+	{
+		string saved = OwnResources(name + ".clip", length.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		AudioClip clip = Resources.Load(name) as AudioClip;
+		Engine.ResourcesPath = saved;
+		return clip;
+	}
+
+	/// <summary>
 	/// What the game logs while the action runs.
 	/// </summary>
 	public static string Logged(Action action)

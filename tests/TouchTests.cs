@@ -238,10 +238,6 @@ public class TouchTests
 	public void AnimatorPlaysOnATapPausesOnATapWhilePlayingAndKeepsItsSpeedAndSoundsOverResets()
 	{
 		TestWorld.Reset();
-		string saved = TestWorld.OwnResources("moan.clip", "0.1", "groan.clip", "0.1");
-		AudioClip moan = Resources.Load("moan") as AudioClip;
-		AudioClip groan = Resources.Load("groan") as AudioClip;
-		Engine.ResourcesPath = saved;
 		// as a scene file holds it: the clip, rate and sounds are there before Awake
 		GameObject obj = Under(ObjBase.ROOT.transform, "zombie", new Vector3(0, 0, 0), 100);
 		obj.SetActive(false);
@@ -251,8 +247,8 @@ public class TouchTests
 		ObjectAnimator animator = obj.AddComponent<ObjectAnimator>();
 		animator.speedRate = 2f;
 		animator.onClickPause = 1f;
-		animator.audioAcionList = new[] { moan };
-		animator.audioAction = groan;
+		animator.audioAcionList = new[] { TestWorld.Clip("moan", 0.1f) };
+		animator.audioAction = TestWorld.Clip("groan", 0.1f);
 		obj.SetActive(true);
 		// its sound plays on awake, and a tap waits for it to end
 		TestWorld.Frames(5);
