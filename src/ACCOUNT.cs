@@ -42,7 +42,7 @@ public class ACCOUNT : XMLStoreClass {
 	public void load() {
 		var s = (RecordAccount)LoadFromEncrypted( typeof(RecordAccount), getFileName() );
 		if ( s!=null ) {
-			record = (RecordAccount)s;
+			record = s;
 			fileExist = true;
 		}
 		// set base values

@@ -40,7 +40,7 @@ public class AnimationCaders : MonoBehaviour {
 			int cadersInLine = (int) (texSize.x / spr.Size.x); // Сколько кадров в строке анимации?
 			// A sprite wider than texSize.x makes this zero and the division throws.
 			int numOfLines = (int)Mathf.Floor (intCurr / cadersInLine);	// Номер строки в текстурке, где будет расположен нужный кадр анимации. Нумерация начинается с нуля.
-			int indexInLine = (int)intCurr - cadersInLine * numOfLines;	// Номер кадра в строке, который нам нужен.
+			int indexInLine = intCurr - cadersInLine * numOfLines;	// Номер кадра в строке, который нам нужен.
 
 			// Перерасчет координат для очередного кадра анимации.
 			float newTexX = firstTexCoords.x + indexInLine * (spr.Size.x + cadersPadding);	

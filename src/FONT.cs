@@ -102,7 +102,7 @@ public partial class FONT : MonoBehaviour
 	/// </summary>
 	private static string getPicName(char fontChar)
 	{
-		int code = (int)fontChar;
+		int code = fontChar;
 		string strCode = code.ToString();
 
 		if (code < 1000)

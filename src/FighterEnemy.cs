@@ -30,7 +30,7 @@ public class FighterEnemy : TouchObject
 	public void Init(GAME game, RecordFighter recordFighter, Vector3 dir)
 	{
 		this.game = game;
-		this.recordFighter= (RecordFighter) recordFighter.getCopy();
+		this.recordFighter= recordFighter.getCopy();
 		
 		// Health is reset to the maximum before the base snapshot, so statsBase starts at full
 		// health.

@@ -251,7 +251,7 @@ public class GAME : TouchObject
       uint cwc = ACCOUNT.GetWeapongCount(currentWeapongId);
       if (cwc > 0)
       {
-        RecordWeapong record = WEAPONGS.GetRecordWeapong((String)currentWeapongId);
+        RecordWeapong record = WEAPONGS.GetRecordWeapong(currentWeapongId);
         // Items sit one unit beyond home in z.
         pos.z = home.transform.position.z + 1.0f;
 
@@ -481,16 +481,16 @@ public class GAME : TouchObject
     // Half the spawns go along the bottom edge. The int Random.Range excludes its maximum.
     if (UnityEngine.Random.Range(-1.0f, 1.0f) > 0.0f)
     {
-      float x = screenToWorldX(UnityEngine.Random.Range(-(int)Screen.width / 2, (int)Screen.width / 2));
-      float y = -screenToWorldX((int)Screen.height / 2);
+      float x = screenToWorldX(UnityEngine.Random.Range(-Screen.width / 2, Screen.width / 2));
+      float y = -screenToWorldX(Screen.height / 2);
       res = new Vector3(x, y, transform.position.z );
     }
     else
     {
       // Rounding a 0..1 draw gives 0 or 1, so x lands on the right or left edge. y spans from the
       // bottom to a third above the centre.
-      float x = screenToWorldX((int)Screen.width / 2) * (1 - 2 * Mathf.Round(UnityEngine.Random.Range(0.0f, 1.0f)));
-      float y = screenToWorldX(UnityEngine.Random.Range(-(int)Screen.height / 2, (int)Screen.height / 3));
+      float x = screenToWorldX(Screen.width / 2) * (1 - 2 * Mathf.Round(UnityEngine.Random.Range(0.0f, 1.0f)));
+      float y = screenToWorldX(UnityEngine.Random.Range(-Screen.height / 2, Screen.height / 3));
       res = new Vector3(x, y, transform.position.z );
 
     }
@@ -544,7 +544,7 @@ public class GAME : TouchObject
     AudioClip[] newClips = new AudioClip[deathAudioClips.Length + 1];
     deathAudioClips.CopyTo(newClips, 0);
     newClips[newClips.Length-1] = clip;
-    deathAudioClips = (AudioClip[])newClips;
+    deathAudioClips = newClips;
   }
   
   private AudioClip getDeathAudioClip(String clipName)
@@ -619,7 +619,7 @@ public class GAME : TouchObject
     for (int i = 0; i < recordArena.time_per_star.Length; ++i)
     {
       // Counts thresholds reached. With times [30, 60, 120], 75 s gives 2 stars.
-      if (((float)recordArena.time_per_star[i]) <= dt)
+      if (recordArena.time_per_star[i] <= dt)
       {
         res = (uint)(i + 1);
       }

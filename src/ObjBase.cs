@@ -27,7 +27,7 @@ public class ObjBase : MonoBehaviour {
 		if(message!=null && message.Length>0){
 			if(ROOT==null)
 				initROOT();
-			ROOT root = (ROOT) ROOT.GetComponent<ROOT>();
+			ROOT root = ROOT.GetComponent<ROOT>();
 			root.SendMessageDown(message);
 		}
 	}
@@ -36,7 +36,7 @@ public class ObjBase : MonoBehaviour {
 		if(message!=null && message.Length>0){
 			if(ROOT==null)
 				initROOT();
-			ROOT root = (ROOT) ROOT.GetComponent<ROOT>();
+			ROOT root = ROOT.GetComponent<ROOT>();
 			root.MessageManager(message);
 		}
 	}

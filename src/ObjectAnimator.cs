@@ -48,7 +48,7 @@ public class ObjectAnimator : TouchObject {
 				_tempArr[_tempArr.Length-1] = audioAction;
 				audioAcionList = _tempArr;
 			}
-			audioAction = (AudioClip) audioAcionList[Random.Range(0,audioAcionList.Length)];
+			audioAction = audioAcionList[Random.Range(0,audioAcionList.Length)];
 		}
 		if(audioAction!=null){
 			if(audio==null)
