@@ -33,14 +33,14 @@ public class ControlMap : ObjBase {
         this.buttonRight.onTapActionExtern = this.OnClickRight;
 
         if ( GAME.arenaID != null ) {
-            int z = MAPS.GetArenaIndex( GAME.arenaID );
+            int arenaIndex = MAPS.GetArenaIndex( GAME.arenaID );
 
              if ( ACCOUNT.GetStars( GAME.arenaID ) > 0 ) {
-                z++;
+                arenaIndex++;
             }
 
 
-            this.currPanelN = Mathf.FloorToInt( z/ this.screensOnPage );
+            this.currPanelN = Mathf.FloorToInt( arenaIndex/ this.screensOnPage );
         }
         else {
             this.currPanelN = Mathf.FloorToInt( ACCOUNT.GetCompleteArenaCount() / this.screensOnPage );
@@ -55,28 +55,28 @@ public class ControlMap : ObjBase {
 
 
     private GameObject[] GetPageList() {
-        ArrayList B = new ArrayList();
+        ArrayList pageList = new ArrayList();
 
         for ( int q = 0; q < this.transform.childCount; q++ ) {
-            GameObject br = this.transform.GetChild( q ).gameObject;
+            GameObject page = this.transform.GetChild( q ).gameObject;
 
-            int g = 0;
-            if ( int.TryParse( br.name, out g  ) ) {
-                B.Add( br );
+            int pageNumber = 0;
+            if ( int.TryParse( page.name, out pageNumber  ) ) {
+                pageList.Add( page );
             }
 
         }
 
-        if (B.Count < 1) {
+        if (pageList.Count < 1) {
             return null;
         }
 
-        GameObject[] BBBB = new GameObject[ B.Count ];
-        for ( int q = 0; q < B.Count; q++ ) {
-            BBBB[q] = (GameObject) B[q];
+        GameObject[] pages = new GameObject[ pageList.Count ];
+        for ( int q = 0; q < pageList.Count; q++ ) {
+            pages[q] = (GameObject) pageList[q];
         }
 
-        return BBBB;
+        return pages;
 
     }
 

@@ -17,7 +17,7 @@ public class DARKNESS : ObjBase {
     public static void DarknessStart( float alphaFrom, float alphaTo, Action callback ) {
 
         if ( callback == null ) {
-            callback = DARKNESS.zzz;
+            callback = DARKNESS.NoCallback;
         }
 
         if ( DARKNESS.darkness == null ) {
@@ -74,7 +74,7 @@ public class DARKNESS : ObjBase {
 
 
 
-    public static void zzz() {
+    public static void NoCallback() {
         Debug.Log( "zzzzz" );
     }
 

@@ -158,8 +158,8 @@ public partial class FONT : MonoBehaviour
 
 		for (int j = 0; j < row.Count; ++ j)
 		{
-			GameObject objSprit1 = (GameObject)row[j];
-			objSprit1.transform.position += new Vector3(-xShift, 0, 0.0f);
+			GameObject sprite = (GameObject)row[j];
+			sprite.transform.position += new Vector3(-xShift, 0, 0.0f);
 		}
 	}
 

@@ -539,7 +539,7 @@ public class GAME : TouchObject
     protoFighters = newObjs;
   }
 
-  private void addProsoSound(AudioClip clip)
+  private void addDeathAudioClip(AudioClip clip)
   {
     AudioClip[] newClips = new AudioClip[deathAudioClips.Length + 1];
     deathAudioClips.CopyTo(newClips, 0);
@@ -579,7 +579,7 @@ public class GAME : TouchObject
       Debug.LogWarning(enemy_id + " new deathClip=" + deathClip);
       if (deathClip != null)
       {
-        addProsoSound(deathClip);
+        addDeathAudioClip(deathClip);
       }
     }
     // Each prefab needs a child named "die". Its AudioSource gets the clip with playOnAwake off,

@@ -30,11 +30,11 @@ public class HexHelper
     char[] array = new char[bytes.Length * 2];
     for (int i = 0; i < bytes.Length; ++i)
     {
-      uint size = (uint)(bytes[i] >> 4);
+      uint nibble = (uint)(bytes[i] >> 4);
       // 0x37 plus 10 to 15 gives 'A' to 'F', so output is uppercase: 0x3C becomes "3C".
-      array[i * 2] = (char)(size > 9 ? size + 0x37 : size + 0x30);
-      size = (uint)(bytes[i] & 0xF);
-      array[i * 2 + 1] = (char)(size > 9 ? size + 0x37 : size + 0x30);
+      array[i * 2] = (char)(nibble > 9 ? nibble + 0x37 : nibble + 0x30);
+      nibble = (uint)(bytes[i] & 0xF);
+      array[i * 2 + 1] = (char)(nibble > 9 ? nibble + 0x37 : nibble + 0x30);
     }
     return new string(array);
   }

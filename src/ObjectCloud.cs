@@ -76,7 +76,7 @@ public class ObjectCloud : TouchObject
 	protected override void Update_This()
 	{
 		// Drift speed in units per second, e.g. width 20 over time 2 gives 10.
-		float w = particleOscillationWidth/particleOscillationTime;
+		float speed = particleOscillationWidth/particleOscillationTime;
 		for(int k=0; k<particlesNumber; k++) {
 			GameObject obj = (GameObject)particles[k];
 			if(obj.animation!=null && !obj.animation.isPlaying) {
@@ -89,7 +89,7 @@ public class ObjectCloud : TouchObject
 				particlesTargets[k] = generateTarget(k);
 				v = (Vector3)particlesTargets[k] - obj.transform.localPosition;
 			}
-			v = v.normalized*w*Time.deltaTime;
+			v = v.normalized*speed*Time.deltaTime;
 			obj.transform.localPosition += v;
 		}
 	}

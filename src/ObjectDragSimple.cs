@@ -53,15 +53,15 @@ public class ObjectDragSimple : TouchObject
 			// Moves by the touch delta since the last frame, not to the touch point, so a grab
 			// keeps its offset.
 			Vector2 dv = getTouchPoint() - lastTouch;
-			Vector3 dv3 = transform.position + (Vector3)dv;
+			Vector3 newPos = transform.position + (Vector3)dv;
 			// Each axis is clamped to the start position plus moveRange, e.g. xMin -50 and xMax 50
 			// allow ±50 around startPos.x.
-			dv3.x = Mathf.Min(startPos.x+moveRange.xMax, Mathf.Max(startPos.x+moveRange.xMin, dv3.x));
-			dv3.y = Mathf.Min(startPos.y+moveRange.yMax, Mathf.Max(startPos.y+moveRange.yMin, dv3.y));
+			newPos.x = Mathf.Min(startPos.x+moveRange.xMax, Mathf.Max(startPos.x+moveRange.xMin, newPos.x));
+			newPos.y = Mathf.Min(startPos.y+moveRange.yMax, Mathf.Max(startPos.y+moveRange.yMin, newPos.y));
 			if(zeroZOnMove) {
-				dv3.z = 0;
+				newPos.z = 0;
 			}
-			transform.position = dv3;
+			transform.position = newPos;
 			speed = dv.magnitude/Time.deltaTime;
 			// Animation speed is drag speed divided by 100.
 			animPlay(animator, speed/100);
@@ -114,11 +114,11 @@ public class ObjectDragSimple : TouchObject
 		freeze();
 		Vector2 dv = pos - startPos;
 		// Return time grows with distance at 500 units per second, e.g. 250 units take 0.5 s.
-		float spd = dv.magnitude/500;
-		iTween.MoveTo(gameObject, iTween.Hash("position", startPos, "time", spd,
+		float backTime = dv.magnitude/500;
+		iTween.MoveTo(gameObject, iTween.Hash("position", startPos, "time", backTime,
 			"oncompletetarget", gameObject, "oncomplete", "goComplete"));
 		// Scale finishes a little earlier than the move.
-		iTween.ScaleTo(gameObject, iTween.Hash("scale", startScale, "time", spd*0.9f));
+		iTween.ScaleTo(gameObject, iTween.Hash("scale", startScale, "time", backTime*0.9f));
 		SendMessage(onReleaseMessage);
 		if(onReleaseToDo!=null) {
 			onReleaseToDo();

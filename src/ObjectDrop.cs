@@ -252,10 +252,10 @@ public class ObjectDrop : TouchObject
 				}
 			}
 			
-			Vector3 vtarget = Camera.mainCamera.WorldToScreenPoint(transform.position);
+			Vector3 screenPos = Camera.mainCamera.WorldToScreenPoint(transform.position);
 			// Once it falls half a screen height below the bottom edge, it resets to the start and
 			// sends onOutMessage.
-			if(drop && vtarget.y<-Screen.height/2) {
+			if(drop && screenPos.y<-Screen.height/2) {
 				if(rigidbody!=null) {
 					rigidbody.Sleep();
 					rigidbody.useGravity = false;

@@ -122,7 +122,7 @@ public class ObjectFallSimple : TouchObject
 	
 	private Vector3 getDragForce()
 	{
-		Vector2 MO = (Vector2)(gameObject.transform.position);
+		Vector2 objPos = (Vector2)(gameObject.transform.position);
 		Vector2 tapPos = Vector2.zero;
 		// The mouse pulls at an eighth of the touch strength.
 		float rt = dragRate/8;
@@ -138,7 +138,7 @@ public class ObjectFallSimple : TouchObject
 			tapPos = Input.mousePosition;
 		}
 		tapPos = new Vector2(tapPos.x - Screen.width / 2, tapPos.y - Screen.height / 2);
-		Vector2 d = tapPos - MO;
+		Vector2 d = tapPos - objPos;
 		// The Z value carries the local depth so that the force magnitude includes it.
 		Vector3 f = new Vector3(d.x * rt, d.y * rt, transform.localPosition.z);
 

@@ -64,11 +64,11 @@ public class ObjectHorovod : TouchObject
 			Vector3 v3 = transform.GetChild(i).transform.localPosition;
 			angle[i] = Mathf.Atan2(v3.y - y0, v3.x - x0);
 			
-			float plAngle = Mathf.Sqrt(Mathf.Pow(a*Mathf.Cos(angle[i]), 2)+Mathf.Pow(b*Mathf.Sin(angle[i]), 2));
-			float pl1 = Mathf.Sqrt(Mathf.Pow(v3.x - x0, 2)+Mathf.Pow(v3.y - y0, 2));
+			float ellipseRadius = Mathf.Sqrt(Mathf.Pow(a*Mathf.Cos(angle[i]), 2)+Mathf.Pow(b*Mathf.Sin(angle[i]), 2));
+			float childRadius = Mathf.Sqrt(Mathf.Pow(v3.x - x0, 2)+Mathf.Pow(v3.y - y0, 2));
 			// The square root of the radius ratio keeps inner children inside, e.g. a ratio of
 			// 0.25 gives rate 0.5.
-			rate[i] = plAngle > 0 ? Mathf.Sqrt(pl1/plAngle) : 0;
+			rate[i] = ellipseRadius > 0 ? Mathf.Sqrt(childRadius/ellipseRadius) : 0;
 		}
 	}
 	
