@@ -286,11 +286,11 @@ public class ACCOUNT : XMLStoreClass {
 	/// </summary>
 	public static void DecMoney( Money dMoney ) {
 		if ( account == null ) account = new ACCOUNT();
-		Money dMoney2 = new Money();
-		dMoney2.ingame = 0-dMoney.ingame;
-		dMoney2.real = 0-dMoney.real;
-		dMoney2.special = 0-dMoney.special;
-		AddMoney( dMoney2 );
+		Money negMoney = new Money();
+		negMoney.ingame = 0-dMoney.ingame;
+		negMoney.real = 0-dMoney.real;
+		negMoney.special = 0-dMoney.special;
+		AddMoney( negMoney );
 	}
 	
 	public static Money getMoney() {
@@ -479,12 +479,12 @@ public class AUDIO {
 	private string getDieSoundName( string id ) {
 		if ( id == "ZOMBIE_MISSILE" ) return "explosion_small2";
 		// Half the time the generic splat pool is used, otherwise the type-specific set.
-		String[] prefixes = getDieClipNames(null);
+		String[] clipNames = getDieClipNames(null);
 		if ( UnityEngine.Random.Range( 0f, 1f ) < 0.5f ) {
-			prefixes = getDieClipNames( id );
+			clipNames = getDieClipNames( id );
 		}
-		int n = UnityEngine.Random.Range(0, prefixes.Length);
-		return prefixes[n];
+		int n = UnityEngine.Random.Range(0, clipNames.Length);
+		return clipNames[n];
 	}
 	
 	public AudioClip getDie( string id ) {
@@ -506,7 +506,7 @@ public class AUDIO {
 	public static AudioClip[] GetDieClips( string[] ids ) {
 		Debug.Log("=============>>>> GetDieClips");
 		if ( record == null ) record = new AUDIO();
-		ArrayList prefixes = new ArrayList();
+		ArrayList uniqueClips = new ArrayList();
 		// Index -1 adds the generic pool first; clips are deduplicated by name and missing
 		// resources are skipped.
 		for ( int i = -1; i < ids.Length; i++ ) {
@@ -516,19 +516,17 @@ public class AUDIO {
 			foreach ( AudioClip clip in clips ) {
 				if ( clip != null ) {
 					bool find = false;
-					if (prefixes.Count > 0) for (int j=0; j<prefixes.Count && !find; j++) {
-						AudioClip p = (AudioClip)prefixes[j];
+					if (uniqueClips.Count > 0) for (int j=0; j<uniqueClips.Count && !find; j++) {
+						AudioClip p = (AudioClip)uniqueClips[j];
 						if (p.name == clip.name) find = true;
 					}
-					if (!find) prefixes.Add( clip );
+					if (!find) uniqueClips.Add( clip );
 				}
 			}
 		}
-		AudioClip[] res = new AudioClip[prefixes.Count];
-		for (int i=0; i<prefixes.Count; i++) res[i] = (AudioClip)prefixes[i];
+		AudioClip[] res = new AudioClip[uniqueClips.Count];
+		for (int i=0; i<uniqueClips.Count; i++) res[i] = (AudioClip)uniqueClips[i];
 		
 		return res;
 	}
-	
-	static Dictionary<string, int> l;
 }

@@ -39,7 +39,7 @@ public class AnimationCaders : MonoBehaviour {
 			// there are 4 per row, so frame 6 is row 1, column 2.
 			int cadersInLine = (int) (texSize.x / spr.Size.x); // Сколько кадров в строке анимации?
 			// A sprite wider than texSize.x makes this zero and the division throws.
-			int numOfLines = (int)Mathf.Floor (intCurr / cadersInLine);	// Номер строки в текстурке, где будет расположен нужный кадр анимации. Нумерация начинается с нуля.
+			int numOfLines = intCurr / cadersInLine;	// Номер строки в текстурке, где будет расположен нужный кадр анимации. Нумерация начинается с нуля.
 			int indexInLine = intCurr - cadersInLine * numOfLines;	// Номер кадра в строке, который нам нужен.
 
 			// Перерасчет координат для очередного кадра анимации.

@@ -36,7 +36,6 @@ class Camera2D : MonoBehaviour {
 		var aspectRatio = ((float) Screen.height) / ((float) Screen.width);
 		// 384 is half of targetWidth, so the visible width stays 768 units and height follows the
 		// aspect; 768x1024 gives 512.
-		var orthographicSize = 384f * aspectRatio;
-		return orthographicSize;
+		return 384f * aspectRatio;
 	}
 }

@@ -68,12 +68,12 @@ public class GAME : TouchObject
 
   private void initLastCounts()
   {
-    LotItem tutorSwamp = SHOP.GetLotItem("SWAMP");
+    LotItem lotItem = SHOP.GetLotItem("SWAMP");
     // Tutorial states are static and resolved once per process. NONE means the player already has
     // stars in the item's required arena and the required level.
     if (tutorObstacle == TutorState.UNDEFINED)
     {
-      if ((ACCOUNT.GetStars (tutorSwamp.require_arena) > 0) && (ACCOUNT.GetLevel () >= tutorSwamp.require_level))
+      if ((ACCOUNT.GetStars (lotItem.require_arena) > 0) && (ACCOUNT.GetLevel () >= lotItem.require_level))
       {
         tutorObstacle = TutorState.NONE;
       }
@@ -82,10 +82,10 @@ public class GAME : TouchObject
         tutorObstacle = TutorState.REQUIRED;
       }
     }
-    tutorSwamp = SHOP.GetLotItem("GRENADE");
+    lotItem = SHOP.GetLotItem("GRENADE");
     if (tutorWeapon == TutorState.UNDEFINED)
     {
-      if ((ACCOUNT.GetStars (tutorSwamp.require_arena) > 0) && (ACCOUNT.GetLevel () >= tutorSwamp.require_level))
+      if ((ACCOUNT.GetStars (lotItem.require_arena) > 0) && (ACCOUNT.GetLevel () >= lotItem.require_level))
       {
         tutorWeapon = TutorState.NONE;
       }
@@ -193,11 +193,11 @@ public class GAME : TouchObject
     // Templates are parked 1500 units below and 100 behind the camera. GenerateEnemy clones them
     // instead of loading the prefab again.
     Vector3 pos = getCentralProtoPosition();
-    String[] enemies = recordArena.enemy_ids;
-    protoFighters = new GameObject[enemies.Length];
-    for (int i = 0; i < enemies.Length; ++i)
+    String[] enemyIds = recordArena.enemy_ids;
+    protoFighters = new GameObject[enemyIds.Length];
+    for (int i = 0; i < enemyIds.Length; ++i)
     {
-      protoFighters[i] = createEnemy(enemies[i], pos);
+      protoFighters[i] = createEnemy(enemyIds[i], pos);
     }
   }
 
@@ -248,8 +248,8 @@ public class GAME : TouchObject
   {
     if (currentWeapongId != null)
     {
-      uint cwc = ACCOUNT.GetWeapongCount(currentWeapongId);
-      if (cwc > 0)
+      uint weapongCount = ACCOUNT.GetWeapongCount(currentWeapongId);
+      if (weapongCount > 0)
       {
         RecordWeapong record = WEAPONGS.GetRecordWeapong(currentWeapongId);
         // Items sit one unit beyond home in z.
@@ -261,9 +261,9 @@ public class GAME : TouchObject
         obstacle.transform.position = pos;
         obstacle.transform.parent = transform;
 
-        --cwc;
+        --weapongCount;
         ACCOUNT.AddWeapongCount(currentWeapongId, -1);
-        if (cwc == 0)
+        if (weapongCount == 0)
         {
           // Saved here only when the last item is used. Other decrements are persisted by the save
           // when the round finishes.
@@ -501,15 +501,15 @@ public class GAME : TouchObject
   private GameObject createEnemy( String enemy_id, Vector3 pos )
   {
     RecordFighter enemyRecord = FIGHTERS.GetRecordFighter(enemy_id);
-    String rootName = "Fighters-Lite";
+    String prefabPath = "Fighters-Lite";
     // Lite prefabs are used unless the lowest measured FPS is above 25.
     if (getFPS() > 25.0f)
     {
-      rootName = "Fighters";
+      prefabPath = "Fighters";
     }
-    rootName = rootName + "/" + enemyRecord.visual.ToUpper();
-    Debug.Log (rootName);
-    GameObject tObj = GameObject.Instantiate(Resources.Load(rootName), pos, transform.rotation) as GameObject;
+    prefabPath = prefabPath + "/" + enemyRecord.visual.ToUpper();
+    Debug.Log (prefabPath);
+    GameObject tObj = GameObject.Instantiate(Resources.Load(prefabPath), pos, transform.rotation) as GameObject;
     
     // getProtoFighter splits names on ':' to match the id, so enemy ids must not contain ':'.
     tObj.name = enemy_id + ":" + enemies.Count;
@@ -522,7 +522,7 @@ public class GAME : TouchObject
   {
     foreach (GameObject obj in protoFighters)
     {
-      String[] arr = obj.name.Split(new char[1] { ':' });
+      String[] arr = obj.name.Split(':');
       if (arr[0] == fighter_id)
       {
         return obj;
@@ -584,13 +584,13 @@ public class GAME : TouchObject
     }
     // Each prefab needs a child named "die". Its AudioSource gets the clip with playOnAwake off,
     // so it isn't heard at spawn.
-    GameObject bodyObj = ObjBase.findWithNameDeep(tObj, "die");
-    if (bodyObj.audio == null)
+    GameObject dieObj = ObjBase.findWithNameDeep(tObj, "die");
+    if (dieObj.audio == null)
     {
-      bodyObj.AddComponent<AudioSource>();
+      dieObj.AddComponent<AudioSource>();
     }
-    bodyObj.audio.clip = deathClip;
-    bodyObj.audio.playOnAwake = false;
+    dieObj.audio.clip = deathClip;
+    dieObj.audio.playOnAwake = false;
     if (deathClip == null)
     {
       Debug.LogWarning(enemy_id + " has no clip " + dieClipName);

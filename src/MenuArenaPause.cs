@@ -51,17 +51,17 @@ public class MenuArenaPause : Menu {
     /// on a found button.
     /// </summary>
     protected override void init() {
-        GameObject buttton_exit = findWithNameDeep("button-replay");
-        if (buttton_exit != null) {
-            messagesToClose.Add(buttton_exit.GetComponent<TouchObject>().onTapMessage);
+        GameObject button = findWithNameDeep("button-replay");
+        if (button != null) {
+            messagesToClose.Add(button.GetComponent<TouchObject>().onTapMessage);
         }
-        buttton_exit = findWithNameDeep("button-exit");
-        if (buttton_exit != null) {
-            messagesToClose.Add(buttton_exit.GetComponent<TouchObject>().onTapMessage);
+        button = findWithNameDeep("button-exit");
+        if (button != null) {
+            messagesToClose.Add(button.GetComponent<TouchObject>().onTapMessage);
         }
-        buttton_exit = findWithNameDeep("button-language");
-        if (buttton_exit != null) {
-            messagesToClose.Add(buttton_exit.GetComponent<TouchObject>().onTapMessage);
+        button = findWithNameDeep("button-language");
+        if (button != null) {
+            messagesToClose.Add(button.GetComponent<TouchObject>().onTapMessage);
         }
         initButtons();
     }

@@ -17,13 +17,13 @@ public class MenuArenaWin : Menu {
 	}
 
     protected override void init() {
-        GameObject buttton_exit = findWithNameDeep("button-replay");
-        if (buttton_exit != null) {
-            messagesToClose.Add(buttton_exit.GetComponent<TouchObject>().onTapMessage);
+        GameObject button = findWithNameDeep("button-replay");
+        if (button != null) {
+            messagesToClose.Add(button.GetComponent<TouchObject>().onTapMessage);
         }
-        buttton_exit = findWithNameDeep("button-more");
-        if (buttton_exit != null) {
-            messagesToClose.Add(buttton_exit.GetComponent<TouchObject>().onTapMessage);
+        button = findWithNameDeep("button-more");
+        if (button != null) {
+            messagesToClose.Add(button.GetComponent<TouchObject>().onTapMessage);
         }
     }
 		

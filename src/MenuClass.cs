@@ -93,9 +93,9 @@ public class MenuClass : ObjBase {
 	/// it.
 	/// </summary>
 	protected void SetText(GameObject objParent, String objName, String str) {
-        GameObject[] returnText = findWithNameDeepSet(objParent, objName);
-        if (returnText != null) {
-            foreach(GameObject textObj in returnText) {
+        GameObject[] textObjs = findWithNameDeepSet(objParent, objName);
+        if (textObjs != null) {
+            foreach(GameObject textObj in textObjs) {
                 ObjectText text = textObj.GetComponent<ObjectText>();
                 if (str != null && text != null) {
                 	textObj.SetActive(true);
@@ -112,9 +112,9 @@ public class MenuClass : ObjBase {
 	/// Unlike the other overload, this one never hides objects and assumes each has an ObjectText.
 	/// </summary>
 	protected void SetText(GameObject objParent, String objName, String str, FONT.FontType fontType) {
-        GameObject[] returnText = findWithNameDeepSet(objParent, objName);
-        if (returnText != null) {
-            foreach(GameObject textObj in returnText) {
+        GameObject[] textObjs = findWithNameDeepSet(objParent, objName);
+        if (textObjs != null) {
+            foreach(GameObject textObj in textObjs) {
                 ObjectText text = textObj.GetComponent<ObjectText>();
                 text.setTextAll(str);
                 text.setFontType(fontType);
@@ -124,13 +124,13 @@ public class MenuClass : ObjBase {
 	}
 	
     protected void SetPrice(String objName, Money price) {
-        GameObject[] returnObj = findWithNameDeepSet(objName);
-        if (returnObj != null) {
-            foreach(GameObject obj in returnObj) {
+        GameObject[] priceObjs = findWithNameDeepSet(objName);
+        if (priceObjs != null) {
+            foreach(GameObject obj in priceObjs) {
                 if (price != null) {
                     // Shows the largest of the three currencies; on a tie the special coin wins
                     // over real, and real wins over in-game.
-                    int curent = Mathf.Max(new int[] { price.real, price.ingame, price.special });
+                    int curent = Mathf.Max(price.real, price.ingame, price.special);
                     SetText(obj, "txt-cost", curent.ToString());
                     String coin = "coin-ingame.png";
                     if (curent == price.real) {

@@ -36,8 +36,7 @@ public class ObjectButtonSprite: TouchObject{
 		if(stateNum>=stateNames.Length){
 			stateNum=0;
 		}
-		string picA = stateNames[stateNum];
-		spr.setPictureName(picA);
+		spr.setPictureName(stateNames[stateNum]);
 	}
 			
 	/// <summary>

@@ -26,7 +26,7 @@ public class ObjectExplosionSprite : ObjectExplosion
 		// bound is never chosen.
 		int num = id;
 		if (num < 0 || num > pieceNTo) 
-			num = (int)Mathf.Round(UnityEngine.Random.Range(pieceNFrom, pieceNTo));
+			num = UnityEngine.Random.Range(pieceNFrom, pieceNTo);
 		string suffix = string.Empty;
 		if (pieceNFrom >= 0 && pieceNTo >= 0) suffix = num.ToString();
 		// Picture names take the form pieceName + index + ".png" and must exist in the texture

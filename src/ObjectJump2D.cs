@@ -8,7 +8,7 @@ public class ObjectJump2D : TouchObject
 {
 	public string messageToStart;
 	
-	public Vector3 jumpVector = (Vector3)Vector2.one*100;
+	public Vector3 jumpVector = Vector2.one*100;
 	public float scaleTo = 1f;
 	public float jumpTime = 1f;
 	

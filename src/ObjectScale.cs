@@ -50,7 +50,7 @@ public class ObjectScale : TouchObject
 			float dtime = Time.time - startTime;
 			if (dtime < scaleTime)
 			{
-				float c = Mathf.Cos(2f * Mathf.PI * (float)dtime*number/scaleTime);
+				float c = Mathf.Cos(2f * Mathf.PI * dtime*number/scaleTime);
 				// (1-c)/2 goes 0..1..0; e.g. scaleTo 1.5 peaks at 1.5 times startScale mid-cycle.
 				transform.localScale = startScale * (1f + 0.5f*(1f-c)*(scaleTo-1f));
 			}

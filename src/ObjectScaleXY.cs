@@ -48,7 +48,7 @@ public class ObjectScaleXY : TouchObject
 				}
 				// With half, w=1 makes the cycle end at the peak, so the final scale is kept
 				// instead of restored.
-				float c = Mathf.Cos(w * Mathf.PI * (float)dtime*number/scaleTime);
+				float c = Mathf.Cos(w * Mathf.PI * dtime*number/scaleTime);
 				Vector3 scl = Vector3.zero;
 				scl.x = startScale.x * (1f + 0.5f*(1f-c)*(scaleX-1f));
 				scl.y = startScale.y * (1f + 0.5f*(1f-c)*(scaleY-1f));

@@ -41,7 +41,7 @@ public class ObjectSlider : TouchObject
 		{
 			// Random.Range with ints excludes the upper bound, giving 1..slideCount; Min keeps it
 			// in range.
-			slideNum = Mathf.Min(slideCount, (int)Mathf.Round(Random.Range(1, slideCount+1)));
+			slideNum = Mathf.Min(slideCount, Random.Range(1, slideCount+1));
 		}
 		
 		slide = getSlide(slideNum);

@@ -34,7 +34,7 @@ public class ObjectSliderSprite : TouchObject{
 		if (randomStartSlide){
 			// Random.Range with ints excludes the upper bound, so this picks 1..slideCount; the
 			// Min clamp keeps it in range.
-			slideNum = Mathf.Min(slideCount, (int)Mathf.Round(UnityEngine.Random.Range(1,slideCount+1)));
+			slideNum = Mathf.Min(slideCount, UnityEngine.Random.Range(1,slideCount+1));
 		}
 		slide = getSlide(slideNum);
 	}

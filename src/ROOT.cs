@@ -1,10 +1,6 @@
 using UnityEngine;
 using System;
 
-
-using UnityEngine;
-using System;
-
 /// <summary>
 /// Routes menu and button messages to scene loads behind a fade, toggles sound, music and language,
 /// and forwards every message to child objects.
@@ -296,8 +292,8 @@ public class ROOT : MonoBehaviour
 	/// </summary>
 	public void refreshMemory()
 	{
-		float curUnloadTimeout = Time.time - unloadTime;
-		if (curUnloadTimeout > 5) 
+		float timeSinceUnload = Time.time - unloadTime;
+		if (timeSinceUnload > 5) 
 		{
 				Resources.UnloadUnusedAssets();
 				unloadTime = Time.time;
