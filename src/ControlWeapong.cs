@@ -56,14 +56,14 @@ public class ControlWeapong : MenuClass {
     }
 
     private void Redraw ( string skin, int count ) {
-        string m = count.ToString();
+        string countText = count.ToString();
         if ( count < 0 ) {
-            m = string.Empty;
+            countText = string.Empty;
         }
         if ( count == 0 ) {
-            m = "---";
+            countText = "---";
         }
-        this.SetText( "txt-count", m );
+        this.SetText( "txt-count", countText );
 
         if ( !skin.Contains( ".png" ) ) {
             skin += ".png";

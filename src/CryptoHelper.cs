@@ -18,16 +18,15 @@ public class CryptoHelper
 
 	public static byte[] Encrypt(byte[] plainData, byte[] key)
 	{
-		using (SymmetricAlgorithm aesAlg = GetCipherAlgorithm())
+		using (SymmetricAlgorithm cipher = GetCipherAlgorithm())
 		{
 			MemoryStream encryptedStream = new MemoryStream();
-			using (CryptoStream cs = new CryptoStream(encryptedStream, aesAlg.CreateEncryptor(key, IV), CryptoStreamMode.Write))
+			using (CryptoStream cs = new CryptoStream(encryptedStream, cipher.CreateEncryptor(key, IV), CryptoStreamMode.Write))
 			{
 				cs.Write(plainData, 0, plainData.Length);
 			}
 
-			byte[] encryptedData = encryptedStream.ToArray();
-			return encryptedData;
+			return encryptedStream.ToArray();
 		}
 	}
 
@@ -53,17 +52,17 @@ public class CryptoHelper
 
 	public static byte[] Decrypt(byte[] encryptedData, byte[] key)
 	{
-		using (SymmetricAlgorithm aesAlg = GetCipherAlgorithm())
+		using (SymmetricAlgorithm cipher = GetCipherAlgorithm())
 		{
 			MemoryStream encryptedStream = new MemoryStream(encryptedData);
 
-			byte[] decryptedText = new byte[encryptedData.Length];
-			using (CryptoStream cs = new CryptoStream(encryptedStream, aesAlg.CreateDecryptor(key, IV), CryptoStreamMode.Read))
+			byte[] decryptedData = new byte[encryptedData.Length];
+			using (CryptoStream cs = new CryptoStream(encryptedStream, cipher.CreateDecryptor(key, IV), CryptoStreamMode.Read))
 			{
 				int read = 0, n;
-				while ((n = cs.Read(decryptedText, read, decryptedText.Length - read)) > 0) read += n;
+				while ((n = cs.Read(decryptedData, read, decryptedData.Length - read)) > 0) read += n;
 			}
-			return decryptedText;
+			return decryptedData;
 		}
 	}
 
@@ -82,12 +81,12 @@ public class CryptoHelper
 
 	private static SymmetricAlgorithm GetCipherAlgorithm()
 	{
-		SymmetricAlgorithm aesAlg = new RijndaelManaged();
-		aesAlg.BlockSize = 256;
-		aesAlg.KeySize = 256;
-		aesAlg.Mode = CipherMode.CBC;
-		aesAlg.Padding = PaddingMode.Zeros;
-		return aesAlg;
+		SymmetricAlgorithm cipher = new RijndaelManaged();
+		cipher.BlockSize = 256;
+		cipher.KeySize = 256;
+		cipher.Mode = CipherMode.CBC;
+		cipher.Padding = PaddingMode.Zeros;
+		return cipher;
 	}
 
 	public static string TestEncrypt(string hexInput, string hexKey)

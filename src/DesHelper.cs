@@ -42,8 +42,7 @@ public class DesHelper
 			cs.Write(plainData, 0, plainData.Length);
 		}
 
-		var encryptedData = encryptedStream.ToArray();
-		return encryptedData;
+		return encryptedStream.ToArray();
 	}
 
 	public static void TestMac()

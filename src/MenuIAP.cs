@@ -2,11 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class MenuIAP :Menu{
-	private string iap_id;
 	/// <summary>
 	/// The store product id to purchase, set from a BUY-IAP-n message.
 	/// </summary>
-	private static Dictionary<string,int> q;
+	private string iap_id;
 	public MenuIAP ()
 	{
 	}

@@ -233,8 +233,6 @@ public class ObjectDrop : TouchObject
 					v = v.normalized*Mathf.Min(v.magnitude, dragMax);
 					
 					if(touched) {
-						Vector3 pos = startPos + (Vector3)v;
-						pos.z = 0;
 						// Shades only show once the drag passes a tenth of dragMax.
 						if(v.magnitude>dragMax/10) {
 							updateShades(v);

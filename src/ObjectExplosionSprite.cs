@@ -65,10 +65,10 @@ public class ObjectExplosionSprite : ObjectExplosion
 
 			if (startFromCenter)
 			{
-				Vector2 V2 = (Vector2)(getSprVector(piece).normalized);
+				Vector2 outward = (Vector2)(getSprVector(piece).normalized);
 				// Centre mode sends each piece outward along its sprite offset. A zero offset
 				// normalises to zero, so that piece gets no initial velocity.
-				force = new Vector3(V2.x*10f, V2.y*10f, 0f);
+				force = new Vector3(outward.x*10f, outward.y*10f, 0f);
 			}
 			else
 			{

@@ -73,15 +73,14 @@ public class ObjectOscillator : TouchObject
 		// Both axes use the same sine, so x and y swing in phase along a diagonal; e.g. oscillNum
 		// 3 gives three full swings per actionTime.
 		float s = Mathf.Sin(oscillNum*2f*Mathf.PI*dtime/actionTime);
-		float c = Mathf.Sin(oscillNum*2f*Mathf.PI*dtime/actionTime);
 		// Amplitude fades linearly to zero at actionTime unless loop keeps it constant.
 		float x = dirSignX * s * maxDX * (actionTime-dtime)/actionTime;
-		float y = dirSignY * c * maxDY * (actionTime-dtime)/actionTime;
+		float y = dirSignY * s * maxDY * (actionTime-dtime)/actionTime;
 		
 		if (loop)
 		{
 			x = dirSignX * maxDX * s    ;
-			y = dirSignY * maxDY * c;
+			y = dirSignY * maxDY * s;
 		}
 		if (half)
 		{
