@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Xml.Serialization;
 using System.Collections;
-using System.Collections.Generic;
 using System;
 
 /// <summary>
